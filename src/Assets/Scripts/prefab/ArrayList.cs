@@ -1,0 +1,6 @@
+namespace Assets.Scripts.prefab
+{
+	internal class ArrayList<T>
+	{
+	}
+}
