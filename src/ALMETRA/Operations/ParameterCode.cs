@@ -233,9 +233,42 @@ namespace ALMETRA.Operations
         ConsecutiveCountKing = 122,
         LastChampionKing = 123,
         /// <summary>
-        /// The highest key in use. Login sends the public address text or the loopback fallback
-        /// here.
+        /// Login sends the public address text or the loopback fallback here.
         /// </summary>
         Ip = 124,
+        // Keys the room, login and settlement code reads, numbered on from Ip.
+        ActorNr2 = 125,
+        Age = 126,
+        AwaitActionTime = 127,
+        AwaitTime = 128,
+        BankerNr = 129,
+        BombStep = 130,
+        BombStep2 = 131,
+        CardList = 132,
+        CardLists = 133,
+        CardLists2 = 134,
+        CardLists3 = 135,
+        CenterId = 136,
+        FirstSitUpIndex = 137,
+        FlipCards = 138,
+        Gold = 139,
+        IsSelfDraw = 140,
+        ItemList = 141,
+        KeyHoldingCards = 142,
+        LastCardCount = 143,
+        LastCardCount2 = 144,
+        LastPutPlayer = 145,
+        Lottery = 146,
+        MEMBER = 147,
+        MapName = 148,
+        NearGangGroup = 149,
+        NearGroup = 150,
+        PlayerSeat = 151,
+        PlayersCardActorNr = 152,
+        PlayersCardType = 153,
+        PlayersScore = 154,
+        RewardMoney = 155,
+        RoomKey = 156,
+        Sum = 157,
     }
 }

@@ -204,7 +204,7 @@ namespace garnotix.units
                 {
                     if (Mathf.Abs(Input.acceleration.x - shakePos.x) > shakeValue ||
                         Mathf.Abs(Input.acceleration.y - shakePos.y) > shakeValue ||
-                        Mathf.Abs(Input.acceleration.y - shakePos.y) > shakeValue)
+                        Mathf.Abs(Input.acceleration.z - shakePos.z) > shakeValue)
                     {
                         dispatch.dispatch(EventMessageType.onShake.ToString());
                         shakeSleepTime = 0;

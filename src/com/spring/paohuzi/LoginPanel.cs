@@ -52,6 +52,7 @@ namespace com.spring.paohuzi {
             //游戏数据更新监听
             game.myPlayer.addListener(UpPlayerData);
             PhotonClient.addOpListener(OperationCode.Login, loginCallback);
+            PhotonClient.addEvtListener(EventCode.Reconnect, EventReconnect);
 
             isSavePassWord = SaveManager.getIsSavePassWord();
             passWordToggle.value = isSavePassWord;
@@ -74,6 +75,7 @@ namespace com.spring.paohuzi {
         void OnDisable() {
             game.myPlayer.removeListener(UpPlayerData);
             PhotonClient.removeOpListener(OperationCode.Login, loginCallback);
+            PhotonClient.removeEvtListener(EventCode.Reconnect, EventReconnect);
         }
 
 

@@ -1,0 +1,2 @@
+// garnotix.events: imported by VibrateManager; nothing in it is used.
+namespace garnotix.events { }
