@@ -14,7 +14,7 @@ public class AccountTests
     // Signed in (VIP 1, 5000 gold, avatar 1, owning shop item 2), with the avatar chooser open.
     static Harness HeadPanel()
     {
-        var h = LoginTests.Fresh();
+        var h = new Harness();
         h.Login();
         h.Serve(Heads);
         Assert.True(h.Printed("[debug] op GetItems 0"), h.Out);
@@ -136,7 +136,7 @@ public class AccountTests
     [Fact]
     public void Job9_ProfileShowsFiguresSendsEditsAndLogsOut()
     {
-        using var h = LoginTests.Fresh();
+        using var h = new Harness();
         h.Login("Count=0");
         h.Do("click UI Root/GameLobbyPanel/userInfoButton");
         Assert.Equal("Alice", h.Get<UILabel>("UI Root/UserInofPanel/nickNameLabel").text);
@@ -189,7 +189,7 @@ public class AccountTests
     [Fact]
     public void Job11_RequestsWithoutAScreenReachTheServer()
     {
-        using var h = LoginTests.Fresh();
+        using var h = new Harness();
         h.Login();
         UserClient.eidtNickName("Bob", 1);
         UserClient.eidtArea("Hunan");
@@ -215,7 +215,7 @@ public class AccountTests
     [Fact]
     public void Job11_StoredReceiptIsSentAgainAfterLogin()
     {
-        using var h = LoginTests.Fresh();
+        using var h = new Harness();
         PlayerPrefs.SetString("key_Bill", Convert.ToBase64String(new byte[] { 7, 8 }));
         PlayerPrefs.SetString("key_Billid", "p9");
         h.Login();

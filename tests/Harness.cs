@@ -28,7 +28,11 @@ public class Harness : IDisposable
         Environment.SetEnvironmentVariable("WWW_BASE", "http://127.0.0.1:" + server.HttpPort);
         Commands.realTime = false;
         Scene.Build();
-        Frames(40); // past Game.registerBtn's one second
+        // Game outlives the engine reset: clear a room id and wait out a press an earlier test left.
+        Game.game.myPlayer.RoomId = null;
+        Game.game.isReconnect = false;
+        while (!Game.game.registerBtn()) Frames(1);
+        Frames(31);
     }
 
     // Everything printed so far: the game's log, prompts, the server's lines.

@@ -19,14 +19,6 @@ public class LobbyTests
 
     static bool Active(Harness h, string path) => h.Find(path).activeSelf;
 
-    // Game outlives the engine reset: wait out a press left by an earlier test before logging in.
-    static void Login(Harness h)
-    {
-        while (!Game.game.registerBtn()) h.Frames(1);
-        h.Frames(31);
-        h.Login();
-    }
-
     static T Make<T>(string name, Component parent = null) where T : Component
     {
         var go = new GameObject(name);
@@ -42,7 +34,7 @@ public class LobbyTests
     public void Job12_LobbyTableEntersRoomOrPromptsShop()
     {
         using var h = new Harness();
-        Login(h);
+        h.Login();
         Assert.Equal(6, h.Find(Lobby + "tableGrid").transform.childCount);
         Assert.Equal("anzuo", h.Get<UISprite>(Lobby + "tableGrid/item0/TableSprite").spriteName);
         Assert.False(h.Get<BoxCollider>(Lobby + "tableGrid/item2").enabled);
@@ -71,7 +63,7 @@ public class LobbyTests
     public void Job13_ShopListsGoodsAndBuys()
     {
         using var h = new Harness();
-        Login(h);
+        h.Login();
         h.Serve("on GetShop\nreply 0 ShopProperties=[{ShopId: 41, Price: 1000, Description: \"头像\"}, {ShopId: 42, Price: 50, Description: \"喇叭\"}]\n");
         Assert.True(h.Until(() => Game.game.shopPropDict.ContainsKey(42)));
         h.Do("click UI Root/GameLobbyPanel goShop");
@@ -97,7 +89,7 @@ public class LobbyTests
     public void Job14_TaskListShowsClaimsAndRedraws()
     {
         using var h = new Harness();
-        Login(h);
+        h.Login();
         h.Serve("on GetQuest\nreply 0 Properties={901: {0b: 901, 2b: \"赢3局\", 3b: 500, 5b: 3, 7b: 1, 8b: false, 9b: false}, " +
             "902: {0b: 902, 2b: \"登录\", 4b: 5, 5b: 1, 7b: 0, 8b: true, 9b: false}}\n");
         string a = Lobby + "taskGrid/item901/", b = Lobby + "taskGrid/item902/";
@@ -124,7 +116,7 @@ public class LobbyTests
     public void Job15_LoginRewardFlipsTheDay()
     {
         using var h = new Harness();
-        Login(h);
+        h.Login();
         h.Serve("on GetReward\nreply 0 Type=0b Count=2\n");
         string grid = Lobby + "loginRewardPanel/grid/item";
         Assert.True(h.Until(() => Active(h, Lobby + "loginRewardPanel")));
@@ -144,7 +136,7 @@ public class LobbyTests
     public void Job16_SystemMessagesQueueSlideAndEscapeQuits()
     {
         using var h = new Harness();
-        Login(h);
+        h.Login();
         Transform banner = h.Find("UI Root/SystemMessage").transform;
         float y0 = banner.localPosition.y;
         h.Serve("event Message Age=\"维护通知\"\n");
@@ -170,7 +162,7 @@ public class LobbyTests
     public void Job17_SettingsKeepVolumesAndVibration()
     {
         using var h = new Harness();
-        Login(h);
+        h.Login();
         const string s = "UI Root/SettingPanel/";
         h.Do("click " + Lobby + "settingButton");
         UISlider music = h.Get<UISlider>(s + "musicSlider");
@@ -203,7 +195,7 @@ public class LobbyTests
     public void Job27_GoodLuckBetAndResult()
     {
         using var h = new Harness();
-        Login(h);
+        h.Login();
         const string p = "UI Root/GoodLuckPanel/";
         h.Find("UI Root/GoodLuckPanel").SetActive(true);
         Assert.Equal("苹果", Text(h, p + "apple1/FaceLabel"));

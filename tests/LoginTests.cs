@@ -5,16 +5,6 @@ using Xunit;
 
 public class LoginTests
 {
-    // A new harness past what an earlier test left in Game, which outlives the engine reset (a press, a room id).
-    internal static Harness Fresh()
-    {
-        var h = new Harness();
-        Game.game.myPlayer.RoomId = null;
-        while (!Game.game.registerBtn()) h.Frames(1);
-        h.Frames(31);
-        return h;
-    }
-
     // Signs in through the login panel's button and answers the Login with reply.
     internal static void SignIn(Harness h, string reply, string button = "loginOnSubmit")
     {
@@ -29,7 +19,7 @@ public class LoginTests
     [Fact]
     public void Job1_StartUpSettingsPauseLogAndQuitClosesConnection()
     {
-        using var h = Fresh();
+        using var h = new Harness();
         Assert.Equal(30, Application.targetFrameRate);
         Assert.True(Application.runInBackground);
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
@@ -80,7 +70,7 @@ public class LoginTests
     [Fact]
     public void LoginFillsThePlayerAndOpensTheLobby()
     {
-        using var h = Fresh();
+        using var h = new Harness();
         h.Login();
         Assert.True(h.Printed("op Login Password=\"tok1\":string ItemId=6:int ItemId2=4:int"));
         Assert.Equal("Alice", h.Get<UILabel>("UI Root/LoginPanel/nickNameLabel").text);
@@ -95,28 +85,20 @@ public class LoginTests
     [InlineData("NickName=\"NULL_7\"", "UI Root/createPlayerPanel", null)]
     public void Job3_LoginReplyEntersTheRoomOrAsksForAPlayer(string extra, string panel, string sent)
     {
-        using var h = Fresh();
-        try
-        {
-            SignIn(h, Harness.LoginReply + " " + extra);
-            Assert.True(h.Until(() => h.Find(panel).activeSelf), h.Out);
-            Assert.False(h.Find("UI Root/LoginPanel").activeSelf);
-            Assert.False(h.Find("UI Root/GameLobbyPanel").activeSelf);
-            if (sent != null) Assert.True(h.Printed(sent), h.Out);
-            Assert.DoesNotContain("op GetReward", h.Out);
-        }
-        finally
-        {
-            Game.game.myPlayer.RoomId = null;
-            Game.game.isReconnect = false;
-        }
+        using var h = new Harness();
+        SignIn(h, Harness.LoginReply + " " + extra);
+        Assert.True(h.Until(() => h.Find(panel).activeSelf), h.Out);
+        Assert.False(h.Find("UI Root/LoginPanel").activeSelf);
+        Assert.False(h.Find("UI Root/GameLobbyPanel").activeSelf);
+        if (sent != null) Assert.True(h.Printed(sent), h.Out);
+        Assert.DoesNotContain("op GetReward", h.Out);
     }
 
     // Job 3: a refused Login, then the Reconnect event
     [Fact]
     public void Job3_FailedLoginPromptsAndReconnectEventOpensTheRoom()
     {
-        using var h = Fresh();
+        using var h = new Harness();
         SignIn(h, "reply InvalidOperationParameter");
         Assert.True(h.Printed("prompt 无效的操作参数"), h.Out);
         h.Do("click UI Root/promptPanel ok");
@@ -133,7 +115,7 @@ public class LoginTests
     [InlineData(false, "")]
     public void Job3_SavedNameAndPasswordAreRestoredOnEnable(bool keep, string password)
     {
-        using var h = Fresh();
+        using var h = new Harness();
         h.Get<UIToggle>("UI Root/LoginPanel/passWordToggle").value = keep;
         SignIn(h, Harness.LoginReply, "loginGuest");
         Assert.True(h.Until(() => h.Find("UI Root/GameLobbyPanel").activeSelf), h.Out);
@@ -184,7 +166,7 @@ public class LoginTests
     [InlineData(1, "SignIn.aspx openid={0} openkey={1}")]
     public void Job4_GuestLoginSignsUpOrInWithTheDeviceId(int taken, string request)
     {
-        using var h = Fresh();
+        using var h = new Harness();
         string id = SystemInfo.deviceUniqueIdentifier.Replace("-", "");
         h.Serve("on CheckUserName.aspx\nhttp {\"ReturnCode\":" + taken + "}\non " + request.Split(' ')[0]
             + "\nhttp {\"ReturnCode\":0,\"Token\":{\"Id\":\"tok2\"}}");
@@ -205,7 +187,7 @@ public class LoginTests
     [InlineData("用户名", "secret1", null)]
     public void Rule_GuestLoginChecksNameAndPasswordLengths(string name, string password, string message)
     {
-        using var h = Fresh();
+        using var h = new Harness();
         h.Do("type UI Root/LoginPanel/userName " + name, "type UI Root/LoginPanel/passWord " + password,
              "click UI Root/LoginPanel loginGuest");
         if (message == null)

@@ -11,13 +11,11 @@ public class RoomTests
     const string Seats = "event Join Actors=int[7, 8, 9] ActorLocationList=Dictionary<int,int>{7: 2, 8: 3, 9: 1} ActorProperties={8: {NickName: \"Bob\"}, 9: {NickName: \"Cat\"}}";
     const string Deal = "event DealCard BankerNr=8 ItemId2=21b Cards=[11b, 12b, 13b, 14b, 15b, 16b, 17b, 18b, 19b, 20b, 51b, 52b, 53b, 54b, 55b, 56b, 57b, 58b, 59b, 60b]";
 
-    // Logs in (past a press and a room id an earlier test left in Game), clicks a table with enough gold and answers Join with the reply and the given events.
+    // Logs in, clicks a table with enough gold and answers Join with the reply and the given events.
     static Harness Enter(string events = Seats, string login = "")
     {
         var h = new Harness();
-        while (!com.spring.paohuzi.socket.Game.game.registerBtn()) h.Frames(1);
-        h.Frames(31);
-        h.Login("GameId=\"\" " + login);
+        h.Login(login);
         h.Serve("on Join\nreply 0 MapName=\"新手场\" BombStep=2\n" + events + "\n");
         h.Do("click UI Root/GameLobbyPanel/tableGrid/item0");
         Assert.True(h.Until(() => Text(h, "labelRoomName") == "新手场"), h.Out);
