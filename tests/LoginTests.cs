@@ -117,7 +117,7 @@ public class LoginTests
     {
         using var h = new Harness();
         h.Get<UIToggle>("UI Root/LoginPanel/passWordToggle").value = keep;
-        SignIn(h, Harness.LoginReply, "loginGuest");
+        SignIn(h, Harness.LoginReply);
         Assert.True(h.Until(() => h.Find("UI Root/GameLobbyPanel").activeSelf), h.Out);
         h.Do("type UI Root/LoginPanel/userName", "type UI Root/LoginPanel/passWord",
              "click UI Root/GameLobbyPanel/userInfoButton", "click UI Root/UserInofPanel Logout");

@@ -30,6 +30,11 @@ public class RoomTests
 
     static bool Shown(Harness h, string path) => h.Find(Room + path).activeInHierarchy;
 
+    // After the deal effect the extra card shows and the hand is re-sorted: types 1 and 11 (12, 52) form the last column.
+    static void Sorted(Harness h) => Assert.True(h.Until(() => Ids(Column(h, 9)).SequenceEqual(new byte[] { 12, 52 })), h.Out);
+
+    static byte[] Ids(List<CardPrefab> cards) => cards.Select(c => c.card.id).OrderBy(i => i).ToArray();
+
     static List<CardPrefab> Column(Harness h, int i) => h.Get<CardPosition>(Room + "handCardGrid/CardPosition[" + i + "]").cardPreList;
 
     // Job 18: seating
@@ -57,13 +62,13 @@ public class RoomTests
         Send(h, Deal);
         Assert.True(h.Until(() => Text(h, "labelCardCount") == "20"), h.Out);
         Assert.True(Shown(h, "downFrame/bankerOb"));
-        Transform grid = h.Find(Room + "cardGrid").transform;
-        var cards = Enumerable.Range(0, grid.childCount).Select(grid.GetChild).Where(t => t.name == "cardPrefab(Clone)").ToList();
-        Assert.Equal(21, cards.Count);
-        Assert.Equal(20, cards.Count(c => c.gameObject.activeSelf));
+        Sorted(h);
+        Assert.All(Enumerable.Range(0, 10).SelectMany(i => Column(h, i)), c => Assert.True(c.gameObject.activeSelf));
+        Assert.Equal(new byte[] { 11, 21, 51 }, Ids(Column(h, 0)));
+        Assert.Equal(new byte[] { 20, 60 }, Ids(Column(h, 1)));
         Assert.Equal(new[] { 3, 2, 2, 2, 2, 2, 2, 2, 2, 2 }, Enumerable.Range(0, 10).Select(i => Column(h, i).Count));
         CardPrefab card = Column(h, 1)[0];
-        h.Do("drag " + Room + "cardGrid/cardPrefab(Clone)[1] " + Room + "handCardGrid/CardPosition[2]");
+        h.Do("drag " + Room + "cardGrid/item0[1] " + Room + "handCardGrid/CardPosition[2]");
         h.Frames(10);
         Assert.Contains(card, Column(h, 2));
         Assert.Equal(3, Column(h, 2).Count);
@@ -77,12 +82,12 @@ public class RoomTests
     {
         using var h = Enter();
         Send(h, Deal);
-        Assert.True(h.Until(() => Text(h, "labelCardCount") == "20"), h.Out);
+        Sorted(h);
         Send(h, "event SendWaitTime AwaitTime=15 BankerNr=7");
         Assert.True(h.Until(() => Shown(h, "slideOb") && Shown(h, "myFrame/clockOb")), h.Out);
         Assert.Equal("15", Text(h, "myFrame/timeLabel"));
-        h.Do("drag " + Room + "cardGrid/cardPrefab(Clone)[4] " + Room + "PlayColider");
-        Assert.True(h.Printed("op PutCard ItemId=15b:byte"), h.Out);
+        h.Do("drag " + Room + "cardGrid/item0[4] " + Room + "PlayColider");
+        Assert.True(h.Printed("op PutCard ItemId=17b:byte"), h.Out);
         Assert.False(Shown(h, "slideOb"));
         Send(h, "event ShowOpCard PlayersCardType=1 ItemId=25b PlayersCardActorNr=8 LastCardCount=19");
         Assert.True(h.Until(() => Panel(h).curActorNr == 8), h.Out);
@@ -164,6 +169,7 @@ public class RoomTests
         Assert.Equal(30, h.Find(Room + "deal/dealCardGrid").transform.childCount);
         Assert.Equal("Bob", Text(h, "downFrame/nameLabel"));
         Assert.Equal("Cat", Text(h, "upFrame/nameLabel"));
+        Assert.True(Shown(h, "downFrame/bankerOb"));
         Assert.Equal(2, h.Find(Room + "downFrame/cardPile").transform.childCount);
         Assert.Equal(3, h.Find(Room + "downFrame/playcardTransform").transform.childCount);
         Assert.Contains("[-]6[", Text(h, "downFrame/LabelScore"));

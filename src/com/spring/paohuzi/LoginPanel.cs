@@ -100,7 +100,9 @@ namespace com.spring.paohuzi {
 
             if (game.registerBtn()) {
                 waitPanel.SetActive(true);
-                loginSping(userName.value, passWord.value, doLogin, doError);
+                userNameStr = userName.value;
+                passWordStr = passWord.value;
+                loginSping(userNameStr, passWordStr, doLogin, doError);
             }
         }
         //从游客登陆

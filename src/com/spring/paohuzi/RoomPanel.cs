@@ -261,7 +261,8 @@ namespace com.spring.paohuzi
         /// Each tick flies one face-down card to the seat given by dealRound: 0 is this player, 1
         /// the down frame and 2 the up frame, the side seats rotated 90 degrees. Only round 0
         /// reveals one of this player's cards. The interval stops when 20 cards are shown and the
-        /// up seat has been served, i.e. after 60 ticks, leaving the counter at 80 - 60 = 20.
+        /// up seat has been served, i.e. after 60 ticks, leaving the counter at 80 - 60 = 20; then
+        /// showLowCard reveals the card after them and sorts the hand.
         /// </summary>
         public void dealEffect()
         {
@@ -315,6 +316,7 @@ namespace com.spring.paohuzi
             if (cardItem >= 20 && dealRound == 2)
             {
                 GlobalManager.removeInterval(dealEffect);
+                showLowCard();
             }
          
             dealRound += 1;

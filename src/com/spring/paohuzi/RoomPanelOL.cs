@@ -901,7 +901,7 @@ namespace com.spring.paohuzi
 								string roomName = (string)hashtable [(byte)ALMETRA.Operations.ParameterCode.MapName];
 								int beiShu = (int)hashtable [(byte)ALMETRA.Operations.ParameterCode.BombStep2];
 								int cardsCount = (int)hashtable [(byte)ALMETRA.Operations.ParameterCode.LastCardCount2];
-								int bankerNr = (int)hashtable [(byte)ALMETRA.Operations.ParameterCode.LastPutPlayer];
+								bankerNr = (int)hashtable [(byte)ALMETRA.Operations.ParameterCode.LastPutPlayer];
 								itemid = (byte)hashtable [(byte)ALMETRA.Operations.ParameterCode.ItemId];
 
 								if (hashtable.ContainsKey ((byte)ALMETRA.Operations.ParameterCode.ActorNr2)) {
@@ -915,7 +915,6 @@ namespace com.spring.paohuzi
 								curActNr = (int)hashtable [(byte)ALMETRA.Operations.ParameterCode.Sum];
 								actTime = (int)hashtable [(byte)ALMETRA.Operations.ParameterCode.AwaitTime];
 
-								roomUi.setPFBanker (bankerNr, true);
 								roomUi.labelRoomName.text = roomName;
 								roomUi.labelRoomOdd.text = beiShu + string.Empty;
 								roomUi.labelManager.SetActive (true);
@@ -993,6 +992,9 @@ namespace com.spring.paohuzi
 								}
 						}
 		
+						// The banker is marked once every seat has its frame.
+						roomUi.setPFBanker (bankerNr, true);
+
 						ArrayList handCardIds = (ArrayList)data.getList (ALMETRA.Operations.ParameterCode.Cards);
 		
 						Deal1 (handCardIds);
