@@ -377,6 +377,7 @@ public class LobbyTests
         var calls = new List<string>();
         Action Named(string n) => () => calls.Add(n);
         Action once = Named("once"), a = Named("a"), b = Named("b"), self = null;
+        Action remover = () => { calls.Add("remover"); task.removeListener(a); };
         self = () => { calls.Add("self"); task.removeListener(self); };
         ApplePrefab apple = Make<ApplePrefab>("apple");
         apple.abetLabel = Make<UILabel>("abetLabel");
@@ -384,13 +385,14 @@ public class LobbyTests
         task.addListenerOnce(once);
         task.addListener(a);
         task.addListener(a);
-        task.addListener(self);
         task.addListener(b);
         task.addListener(apple.Clear);
+        task.addListener(remover);
+        task.addListener(self);
         UnityEngine.Object.DestroyImmediate(apple.gameObject);
         task.broadcast();
         task.broadcast();
-        Assert.Equal(new[] { "b", "self", "a", "once", "b", "a" }, calls);
+        Assert.Equal(new[] { "self", "remover", "b", "once", "remover", "b" }, calls);
         Assert.Equal("300", apple.abetLabel.text);
         Assert.Contains("重复注册listener", h.Out);
     }

@@ -45,21 +45,27 @@ namespace com.spring.paohuzi.domain
 
 		public void broadcast()
 		{
-			// Walks backwards so RemoveAt during the loop never skips an entry. A listener removed
-			// by the call it is running can shift the indexes.
-			for(int i=listeners.Count-1; i>=0; --i)
+			// Walks a copy backwards, so a listener that removes itself or another one during the
+			// loop shifts nothing; one removed before its turn is skipped.
+			Listener[] copy = listeners.ToArray();
+			for(int i=copy.Length-1; i>=0; --i)
 			{
-				if( listeners[i].isAction )
+				Listener l = copy[i];
+				if( !listeners.Contains(l) )
 				{
-					listeners[i].listener();
-					if(listeners[i].runOnce)
+					continue;
+				}
+				if( l.isAction )
+				{
+					l.listener();
+					if(l.runOnce)
 					{
-						listeners.RemoveAt(i);
+						listeners.Remove(l);
 					}
 				}
 				else
 				{
-					listeners.RemoveAt(i);
+					listeners.Remove(l);
 				}
 			}
 		}
