@@ -54,7 +54,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.Out.WriteLine(message);
         public static void LogWarning(object message) => Console.Out.WriteLine(message);
-        public static void LogError(object message) => Console.Out.WriteLine(message);
     }
 
     // Game time: advances 1/30 s per Engine.RunFrame.
@@ -62,7 +61,6 @@ namespace UnityEngine
     {
         public static float deltaTime => 1f / 30;
         public static float time { get; internal set; }
-        public static float realtimeSinceStartup => time;
         public static int frameCount { get; internal set; }
     }
 

@@ -113,7 +113,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
@@ -145,26 +144,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour b && !b.destroyed) received |= Engine.Call(b, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Console.Out.WriteLine("SendMessage " + methodName + " has no receiver!");
-        }
-
-        // First active object whose name, or path of names ("a/b", "/root/b"), matches.
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.gameObjects)
-                if (!go.destroyed && go.activeInHierarchy && go.Matches(name)) return go;
-            return null;
-        }
-
-        bool Matches(string path)
-        {
-            string[] parts = path.TrimStart('/').Split('/');
-            Transform t = _transform;
-            for (int i = parts.Length - 1; i >= 0; i--)
-            {
-                if (t is null || t.name != parts[i]) return false;
-                t = t._parent;
-            }
-            return !path.StartsWith("/") || t is null;
         }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => _gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => _gameObject.GetComponentInChildren<T>(includeInactive);
 
@@ -72,19 +71,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.done = true;
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.coroutines)
-                if (ReferenceEquals(c.owner, this) && c.routine == routine) c.done = true;
-        }
-
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
-
         public void Invoke(string methodName, float time) =>
             Engine.invokes.Add(new Invocation { owner = this, method = methodName, due = Time.time + time });
 
@@ -95,8 +81,6 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) =>
             Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }

@@ -146,11 +146,5 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
-        }
     }
 }

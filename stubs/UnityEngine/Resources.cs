@@ -52,13 +52,6 @@ namespace UnityEngine
 
     public class Texture : Object { }
 
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public int width { get; }
-        public int height { get; }
-    }
-
     public class AudioClip : Object { }
 
     // Nothing is heard; the state is kept.

@@ -18,7 +18,6 @@ namespace UnityEngine
         // Setting the parent keeps the local values.
         public Transform parent { get => _parent; set => SetParent(value, false); }
 
-        public void SetParent(Transform parent) => SetParent(parent, true);
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
