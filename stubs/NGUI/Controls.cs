@@ -28,14 +28,10 @@ public class EventDelegate
 
 public class UIInput : MonoBehaviour
 {
-    // The selected input, if any.
-    public static UIInput current;
-
     public UILabel label;
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
     string mValue = "";
-    bool mSelected;
 
     // Kept in the label when there is one, so label.text and value always agree.
     public string value
@@ -48,25 +44,11 @@ public class UIInput : MonoBehaviour
         }
     }
 
-    // One input is selected at a time.
-    public bool isSelected
-    {
-        get { return mSelected; }
-        set
-        {
-            if (value && current != null && current != this) current.isSelected = false;
-            mSelected = value;
-            if (value) current = this;
-            else if (current == this) current = null;
-        }
-    }
+    public bool isSelected { get; set; }
 }
 
 public class UIToggle : MonoBehaviour
 {
-    // The toggle whose onChange is running.
-    public static UIToggle current;
-
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     bool mValue;
@@ -78,10 +60,7 @@ public class UIToggle : MonoBehaviour
         {
             if (mValue == value) return;
             mValue = value;
-            UIToggle prev = current;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = prev;
         }
     }
 }

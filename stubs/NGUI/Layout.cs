@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-    public float alpha { get; set; } = 1f;
     public Vector4 baseClipRegion { get; set; }
 }
 
@@ -41,18 +40,6 @@ public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-
-    // Lays the active children out in one row.
-    public void Reposition()
-    {
-        int n = 0;
-        for (int i = 0; i < transform.childCount; ++i)
-        {
-            Transform t = transform.GetChild(i);
-            if (!t.gameObject.activeSelf) continue;
-            t.localPosition = new Vector3(n++ * cellWidth, 0f, t.localPosition.z);
-        }
-    }
 }
 
 public class UICamera : MonoBehaviour

@@ -6,7 +6,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Color color { get; set; } = Color.white;
-    public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
     public int depth { get; set; }
     public virtual int width { get; set; } = 100;
     public int height { get; set; } = 100;

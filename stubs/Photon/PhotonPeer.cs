@@ -16,12 +16,7 @@ namespace ExitGames.Client.Photon
         ExceptionOnConnect = 1023,
         Connect = 1024,
         Disconnect = 1025,
-        Exception = 1026,
-        TimeoutDisconnect = 1040,
-        DisconnectByServer = 1041,
     }
-
-    public enum PeerStateValue : byte { Disconnected = 0, Connecting = 1, Connected = 3 }
 
     public interface IPhotonPeerListener
     {
@@ -37,26 +32,20 @@ namespace ExitGames.Client.Photon
         public short ReturnCode;
         public string DebugMessage;
         public Dictionary<byte, object> Parameters;
-
-        public object this[byte parameterCode] => Parameters.TryGetValue(parameterCode, out object v) ? v : null;
     }
 
     public class EventData
     {
         public byte Code;
         public Dictionary<byte, object> Parameters;
-
-        public object this[byte key] => Parameters.TryGetValue(key, out object v) ? v : null;
     }
 
     public class PhotonPeer
     {
         readonly IPhotonPeerListener listener;
-        readonly Queue<Action> queue = new Queue<Action>(); // also the lock for client, stream, PeerState
+        readonly Queue<Action> queue = new Queue<Action>(); // also the lock for client and stream
         TcpClient client;
         NetworkStream stream;
-
-        public PeerStateValue PeerState { get; private set; }
 
         public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType)
         {
@@ -71,7 +60,6 @@ namespace ExitGames.Client.Photon
             {
                 if (client != null) return false;
                 client = tcp;
-                PeerState = PeerStateValue.Connecting;
             }
             new Thread(() => Run(tcp, serverAddress, applicationName)) { IsBackground = true }.Start();
             return true;
@@ -136,7 +124,6 @@ namespace ExitGames.Client.Photon
                 {
                     if (client != tcp) return; // Disconnect() came first
                     client = null;
-                    PeerState = PeerStateValue.Disconnected;
                     queue.Enqueue(() =>
                     {
                         listener.DebugReturn(DebugLevel.ERROR, "connect " + address + ": " + e.Message);
@@ -149,7 +136,6 @@ namespace ExitGames.Client.Photon
             {
                 if (client != tcp) return;
                 stream = s;
-                PeerState = PeerStateValue.Connected;
                 queue.Enqueue(() => listener.OnStatusChanged(StatusCode.Connect));
             }
             try
@@ -182,7 +168,6 @@ namespace ExitGames.Client.Photon
             client.Close();
             client = null;
             stream = null;
-            PeerState = PeerStateValue.Disconnected;
         }
     }
 }
