@@ -105,6 +105,7 @@ public static class Scene
         Button(lobby.gameObject, "settingButton", null, null, settings);
 
         Fill(shop);
+        Button(shop.gameObject, "closeButton", null, null, null, shop.gameObject);
 
         // Profile, with the avatar chooser inside it (its goShop hides the profile too).
         ChooseHeadPanel head = Add<ChooseHeadPanel>(info.gameObject, "ChooseHeadPanel");
@@ -143,6 +144,7 @@ public static class Scene
             luck.items[i].id = i;
         }
         Fill(luck);
+        Button(luck.gameObject, "closeButton", null, null, null, luck.gameObject);
 
         BuildRoom(roomPanel, lobby.gameObject, luck.gameObject);
         Fill(message);

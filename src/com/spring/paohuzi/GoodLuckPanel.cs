@@ -52,9 +52,5 @@ namespace com.spring.paohuzi
 				apple.Clear();
 			}
 		}
-
-		public void close() {
-			gameObject.SetActive(false);
-		}
 	}
 }

@@ -54,9 +54,5 @@ namespace com.spring.paohuzi
 			}
 			UserClient.GetItems();
 		}
-
-		public void close() {
-			gameObject.SetActive(false);
-		}
 	}
 }
