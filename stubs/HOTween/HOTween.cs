@@ -10,7 +10,7 @@ namespace Holoville.HOTween
 {
     public enum EaseType { Linear, EaseOutQuad }
 
-    public enum LoopType { Restart, Yoyo, YoyoInverse, Incremental }
+    public enum LoopType { Restart, Yoyo, YoyoInverse }
 
     public class TweenEvent
     {
@@ -100,7 +100,6 @@ namespace Holoville.HOTween
             {
                 case LoopType.Yoyo: pos = loop % 2 == 0 ? Ease(f) : Ease(1f - f); break;
                 case LoopType.YoyoInverse: pos = loop % 2 == 0 ? Ease(f) : 1f - Ease(f); break;
-                case LoopType.Incremental: pos = loop + Ease(f); break;
                 default: pos = Ease(f); break;
             }
             foreach (PlugValue v in values) v.Set(target, pos);
