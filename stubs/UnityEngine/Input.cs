@@ -27,7 +27,6 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => keysDown.Add(key);
 
-        public static bool GetMouseButton(int button) => held[button];
         public static bool GetMouseButtonDown(int button) => down[button];
         public static bool GetMouseButtonUp(int button) => up[button];
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);

@@ -23,21 +23,10 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider is null ? null : collider.transform;
-        public Vector3 point { get; internal set; }
     }
 
     public class Camera : Behaviour
     {
-        public static Camera main
-        {
-            get
-            {
-                foreach (Camera c in FindObjectsOfType<Camera>())
-                    if (c.enabled) return c;
-                return null;
-            }
-        }
-
         // Screen pixels to a ray from in front of the scene: origin (x - w/2, y - h/2, -1000), looking forward.
         public Ray ScreenPointToRay(Vector3 position) =>
             new Ray(new Vector3(position.x - Screen.width / 2f, position.y - Screen.height / 2f, -1000), Vector3.forward);
@@ -65,7 +54,7 @@ namespace UnityEngine
                 }
             }
             if (best is null) return false;
-            hitInfo = new RaycastHit { collider = best, point = new Vector3(ray.origin.x, ray.origin.y, bestZ) };
+            hitInfo = new RaycastHit { collider = best };
             return true;
         }
     }

@@ -40,8 +40,6 @@ namespace UnityEngine
             if (o is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance)) return go.GetComponent(systemTypeInstance);
             return systemTypeInstance.IsInstanceOfType(o) ? o : null;
         }
-
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
     }
 
     public class TextAsset : Object
@@ -65,7 +63,6 @@ namespace UnityEngine
         public bool isPlaying => playing && !(clip is null);
         public void Play() => playing = !(clip is null);
         public void Stop() => playing = false;
-        public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
