@@ -137,16 +137,19 @@ public class AccountTests
     public void Job9_ProfileShowsFiguresSendsEditsAndLogsOut()
     {
         using var h = new Harness();
-        h.Login("Count=0");
+        h.Login("Sex=1 Count=2");
         h.Do("click UI Root/GameLobbyPanel/userInfoButton");
+        Assert.True(h.Find("UI Root/UserInofPanel/Button2_0").activeSelf && !h.Find("UI Root/UserInofPanel/Button0_0").activeSelf);
+        h.Do("click UI Root/UserInofPanel/closeButton", "click UI Root/GameLobbyPanel/userInfoButton");
+        Assert.DoesNotContain("op SetUser", h.Out);
         Assert.Equal("Alice", h.Get<UILabel>("UI Root/UserInofPanel/nickNameLabel").text);
         Assert.Equal("5000", h.Get<UILabel>("UI Root/UserInofPanel/moneyLabel").text);
         Assert.Equal("3", h.Get<UILabel>("UI Root/UserInofPanel/gradeLabel").text);
         Assert.Equal("75%", h.Get<UILabel>("UI Root/UserInofPanel/winningLabel").text);
         Assert.Equal("vip_1", h.Get<UISprite>("UI Root/UserInofPanel/VipSprite").spriteName);
-        h.Do("click UI Root/UserInofPanel setSex1", "click UI Root/UserInofPanel chooseLanguage2", "click UI Root/UserInofPanel/closeButton");
-        Assert.True(h.Printed("op SetUser Code=2b:byte Sex=1:int"), h.Out);
-        Assert.True(h.Printed("op SetUser Code=5b:byte Count=2:int"), h.Out);
+        h.Do("click UI Root/UserInofPanel setSex0", "click UI Root/UserInofPanel chooseLanguage1", "click UI Root/UserInofPanel/closeButton");
+        Assert.True(h.Printed("op SetUser Code=2b:byte Sex=0:int"), h.Out);
+        Assert.True(h.Printed("op SetUser Code=5b:byte Count=1:int"), h.Out);
         h.Do("click UI Root/GameLobbyPanel/userInfoButton", "click UI Root/UserInofPanel evenLogout");
         Assert.True(h.Printed("prompt 确定要注销当前账号吗？"));
         Assert.DoesNotContain("op LogOut", h.Out);
@@ -183,6 +186,11 @@ public class AccountTests
         Assert.True(h.Printed("op SetUser Code=0b:byte Avatar=\"3\":string"), h.Out);
         Assert.True(h.Until(() => h.Out.Split('\n').Count(l => l == "op GetItems") == 2), h.Out);
         Assert.False(h.Find("UI Root/UserInofPanel/ChooseHeadPanel").activeSelf);
+        // With the chooser closed, a shop purchase sets no head.
+        h.Serve("on BuyShop\nreply 0");
+        h.Do("click UI Root/GameLobbyPanel goShop", "click UI Root/ShopPanel/grid/item3 buyShop", "click UI Root/promptPanel ok");
+        Assert.True(h.Until(() => h.Out.Split('\n').Count(l => l == "op GetItems") == 3), h.Out);
+        Assert.Single(h.Out.Split('\n'), l => l.StartsWith("op SetUser"));
     }
 
     // Job 11

@@ -107,6 +107,8 @@ public class LoginTests
         h.Serve("event Reconnect");
         Assert.True(h.Until(() => h.Find("UI Root/RoomPanel").activeSelf), h.Out);
         Assert.False(h.Find("UI Root/LoginPanel").activeSelf);
+        Assert.True(h.Printed("op GetCurrentGame"), h.Out);
+        Assert.DoesNotContain("op Join", h.Out);
     }
 
     // Job 3: saved name, and the password only when kept

@@ -95,6 +95,13 @@ public class RoomTests
         Assert.True(h.Until(() => open.localPosition == new Vector3(250, 110, 0)), open.localPosition.ToString());
         Assert.Equal(1, h.Find(Room + "myFrame/cardPile").transform.childCount);
         Assert.Equal("19", Text(h, "labelCardCount"));
+        // Playing while Bob's open card shows sends that card to his pile.
+        Send(h, "event SendWaitTime AwaitTime=15 BankerNr=7");
+        Assert.True(h.Until(() => Shown(h, "slideOb")), h.Out);
+        h.Do("drag " + Room + "cardGrid/item0[4] " + Room + "PlayColider");
+        Assert.True(h.Until(() => Panel(h).curActorNr == 7), h.Out);
+        h.Frames(20);
+        Assert.Equal(25, h.Find(Room + "downFrame/cardPile").GetComponentInChildren<CardPrefab>().card.id);
         Send(h, "event ShowLastCard AwaitActionTime=0 ItemId=33b LastPutPlayer=9 LastCardCount=18");
         Assert.True(h.Until(() => Panel(h).curState == 4 && Text(h, "labelCardCount") == "18"), h.Out);
     }
@@ -217,13 +224,17 @@ public class RoomTests
     public void Settlement_DrawViewAgainAndShopOffer()
     {
         using var h = Enter();
-        Send(h, "event BrokeHelp Gold=0 Count2=0\nevent SettleAccount FirstSitUpIndex=0");
+        const string broke = "event BrokeHelp Gold=0 Count2=0\nevent SettleAccount FirstSitUpIndex=0";
+        Send(h, broke);
         Assert.True(h.Until(() => Shown(h, "balancePanel/drawOb")), h.Out);
         Assert.False(Shown(h, "balancePanel/endOb"));
         Assert.True(h.Printed("今日资助机会已耗尽"), h.Out);
-        h.Do("click UI Root/RoomPanel/room again");
+        h.Do("click UI Root/promptPanel cancel", "click UI Root/RoomPanel/room again");
         Assert.True(h.Until(() => h.Out.Split("\nop Join\n").Length == 3), h.Out);
         Assert.True(Shown(h, "waitLabel"));
+        Assert.False(Shown(h, "balancePanel"));
+        Send(h, broke);
+        Assert.True(h.Until(() => h.Out.Split("今日资助机会已耗尽").Length == 3), h.Out);
         h.Do("click UI Root/promptPanel ok");
         Assert.True(h.Find("UI Root/ShopPanel").activeSelf);
         Assert.False(h.Find("UI Root/RoomPanel").activeSelf);
@@ -321,6 +332,7 @@ public class RoomTests
     [InlineData("12 16 52", "12,52 16")]
     [InlineData("11 12 13 14 15 16 17 18 19 20 51 51 51", "51*,51*,51* 11,20 12 13 14 15 16 17 18 19")]
     [InlineData("11 11 12 12 13 13 14 14 15 15 16 16 17 17 18 18 19 19 51 51 51 20", "51*,51*,51* 11,11,20 12,12 13,13 14,14 15,15 16,16 17,17 18,18 19,19")]
+    [InlineData("11 51 12 13 14 15 16 17 18 19 29 39 20 30 40 50 59 69 60 70", "19*,29*,39* 20*,30*,40* 50*,60*,70* 59,69 11,51 12,18 13,17 14 15 16")]
     public void SortCard_GroupsColumns(string ids, string columns)
     {
         List<CardData> cards = ids.Split(' ').Select(s => new CardData { id = byte.Parse(s) }).ToList();

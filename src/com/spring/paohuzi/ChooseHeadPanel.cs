@@ -25,12 +25,12 @@ namespace com.spring.paohuzi
 
         void OnEnable()
         {
-            // A null game reference marks the first opening; the listener and head items are
-            // created only once and reused after that.
+            // The BuyShop listener lives while the panel is open. A null game reference marks the
+            // first opening; the head items are created only once and reused after that.
+            PhotonClient.addOpListener(ALMETRA.Operations.OperationCode.BuyShop, responseBuyShop);
             if (game == null)
             {
                 game = Game.game;
-                PhotonClient.addOpListener(ALMETRA.Operations.OperationCode.BuyShop, responseBuyShop);
                 startHeadId = game.myPlayer.Avatar;
                 curHeadId = startHeadId;
 
@@ -91,6 +91,11 @@ namespace com.spring.paohuzi
 
         }
 
+
+        void OnDisable()
+        {
+            PhotonClient.removeOpListener(ALMETRA.Operations.OperationCode.BuyShop, responseBuyShop);
+        }
 
         public void sendSetHead()
         {

@@ -310,6 +310,7 @@ namespace com.spring.paohuzi {
         }
 
         void EventReconnect(PhotonData data) {
+            game.isReconnect = true;
             gameObject.SetActive(false);
             waitPanel.SetActive(false);
             RoomPanel.SetActive(true);

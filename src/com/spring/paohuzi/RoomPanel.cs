@@ -456,7 +456,7 @@ namespace com.spring.paohuzi
             }
 
             // Single-list entries that grew to more than one card are moved to the pairs.
-            for (int j = sortCardArray_1.Count - 1; j > 0; j--)
+            for (int j = sortCardArray_1.Count - 1; j >= 0; j--)
             {
                 List<CardData> cardDatas = sortCardArray_1[j];
                 if (cardDatas.Count > 1)

@@ -45,7 +45,7 @@ namespace com.spring.paohuzi
 				{
 						if (isPayCard) {
 								if (curCardPrefab != null) {// 收牌堆里面
-										roomUi.addCardPile (curActorNr, cardPrefab);
+										roomUi.addCardPile (curActorNr, curCardPrefab);
 								}
 								RemoveHandCard (cardPrefab.card.id);
 								

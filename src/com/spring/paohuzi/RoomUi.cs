@@ -223,6 +223,7 @@ namespace com.spring.paohuzi
 			tingLabel.text = string.Empty;
 			labelCardCount.text = string.Empty;
 			labelLottery.text = string.Empty;
+			balancePanel.gameObject.SetActive(false);
 			if (all) {
 				talkRecordLabel.text = string.Empty;
 			}

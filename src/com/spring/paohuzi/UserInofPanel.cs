@@ -60,6 +60,8 @@ namespace com.spring.paohuzi
                 game = Game.game;
                 mPlayer = game.myPlayer;
             }
+            sex = mPlayer.Sex;
+            language = mPlayer.language;
             // Listener added on enable and removed on disable, so player updates only redraw while
             // the panel is visible.
             game.myPlayer.addListener(UpPlayerData);
@@ -220,8 +222,8 @@ namespace com.spring.paohuzi
         public void send()
         {
 
-            // sex and language start at 0 and are only changed by the button handlers, so an
-            // untouched value of 0 is still compared and may be sent.
+            // sex and language start from the player's values on each opening, so only a change
+            // is sent.
             if (sex != mPlayer.Sex)
             {
                 UserClient.eidSex(sex);
