@@ -216,14 +216,23 @@ public class LobbyTests
     public void Job28_TouchListenersAndPCTextInput()
     {
         using var h = new Harness();
-        int clicks = 0;
+        int clicks = 0, doubles = 0;
+        var drags = new List<Vector2>();
         Action onClick = () => clicks++;
         TouchManager.addEventListener(EventMessageType.onClick, onClick);
         TouchManager.addEventListener(EventMessageType.onClick, onClick);
-        TouchManager.dispatch.dispatch("onClick");
+        TouchManager.addEventListener(EventMessageType.onDoubleClick, () => doubles++);
+        TouchManager.addEventListener(EventMessageType.onDrag, m => drags.Add(((TouchManager.MouseOrTouch)m.args[0]).delta));
+        h.Do("drag UI Root/LoginPanel UI Root/LoginPanel");
+        Assert.Equal((1, 0, 0), (clicks, doubles, drags.Count));
+        h.Do("drag UI Root/LoginPanel UI Root/SystemMessage", "wait 1");
+        Assert.Equal((1, 0), (clicks, doubles));
+        Assert.Equal(new[] { new Vector2(0, 374) }, drags);
+        h.Do("drag UI Root/LoginPanel UI Root/LoginPanel", "drag UI Root/LoginPanel UI Root/LoginPanel");
+        Assert.Equal((3, 1), (clicks, doubles));
         TouchManager.removeEventListener(EventMessageType.onClick, onClick);
-        TouchManager.dispatch.dispatch("onClick");
-        Assert.Equal(1, clicks);
+        h.Do("drag UI Root/LoginPanel UI Root/LoginPanel");
+        Assert.Equal(3, clicks);
 
         Application.platform = RuntimePlatform.LinuxPlayer;
         var changes = new List<string>();

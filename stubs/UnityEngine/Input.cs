@@ -13,7 +13,9 @@ namespace UnityEngine
         public static string inputString { get; set; } = "";
         public static Vector3 acceleration { get; set; }
         public static int accelerationEventCount { get; set; }
-        public static int touchCount { get; set; }
+        // The fingers down this frame, as the host sets them.
+        public static Touch[] touches { get; set; } = new Touch[0];
+        public static int touchCount => touches.Length;
         public static bool multiTouchEnabled { get; set; } = true;
 
         // GetMouseButtonDown/Up are true during the next frame after a change.
@@ -30,6 +32,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => down[button];
         public static bool GetMouseButtonUp(int button) => up[button];
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+        public static Touch GetTouch(int index) => touches[index];
 
         internal static void EndFrame()
         {
@@ -44,9 +47,19 @@ namespace UnityEngine
             EndFrame();
             Array.Clear(held);
             mousePosition = acceleration = Vector3.zero;
-            accelerationEventCount = touchCount = 0;
+            accelerationEventCount = 0;
+            touches = new Touch[0];
         }
     }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public enum KeyCode
     {

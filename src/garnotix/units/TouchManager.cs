@@ -115,8 +115,13 @@ namespace garnotix.units
 
         static long shakeSleepTime = 0;
 
+        // Pixels a press moves before it is a drag; milliseconds within which a second click is a double click.
+        static readonly float dragDistance = 10;
+        static readonly long doubleClickInterval = 300;
+
         public static void addEventListener(EventMessageType type, Action listener)
         {
+            listenInput();
             if (!dispatch.hasListener(type.ToString(), listener))
             {
                 dispatch.addListener(type.ToString(), listener);
@@ -124,6 +129,7 @@ namespace garnotix.units
         }
         public static void addEventListener(EventMessageType type, Action<EventMessage> listener)
         {
+            listenInput();
             if (!dispatch.hasListener(type.ToString(), listener))
             {
                 dispatch.addListener(type.ToString(), listener);
@@ -149,17 +155,93 @@ namespace garnotix.units
             return mTouches[tag];
         }
 
+        static bool isPhone
+        {
+            get
+            {
+                switch (Application.platform)
+                {
+                    case RuntimePlatform.IPhonePlayer:
+                    case RuntimePlatform.PS3:
+                    case RuntimePlatform.XBOX360:
+                    case RuntimePlatform.Android:
+                    case RuntimePlatform.WP8Player:
+                    case RuntimePlatform.BlackBerryPlayer:
+                    case RuntimePlatform.TizenPlayer:
+                        return true;
+                }
+                return false;
+            }
+        }
+
+        // The pointer is read each frame once a listener is added: the touches on phones, else the mouse.
+        static void listenInput()
+        {
+            GlobalManager.update.addEvent(isPhone ? onTouch : onMouse);
+        }
+
         static void onMouse()
         {
-
-
+            for (int button = 0; button < 3; button++)
+            {
+                onPointer(getTouch(-1 - button), Input.mousePosition, Input.GetMouseButtonDown(button), Input.GetMouseButtonUp(button));
+            }
         }
         static void onTouch()
         {
             for (int i = 0; i < Input.touchCount; i++)
             {
-
+                Touch touch = Input.GetTouch(i);
+                onPointer(getTouch(touch.fingerId), touch.position, touch.phase == TouchPhase.Began,
+                    touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled);
             }
+        }
+
+        // Press, move and release of one button or finger: a move past dragDistance drags, a release without a drag clicks.
+        static void onPointer(MouseOrTouch touch, Vector2 pos, bool press, bool release)
+        {
+            if (press)
+            {
+                touch.pressStarted = true;
+                touch.dragStarted = false;
+                touch.pos = pos;
+                touch.totalDelta = Vector2.zero;
+            }
+            if (!touch.pressStarted)
+            {
+                return;
+            }
+            touch.delta = pos - touch.pos;
+            touch.pos = pos;
+            touch.totalDelta += touch.delta;
+            if (!touch.dragStarted && touch.totalDelta.magnitude > dragDistance)
+            {
+                touch.dragStarted = true;
+            }
+            if (touch.dragStarted && touch.delta != Vector2.zero)
+            {
+                dispatchTouch(EventMessageType.onDrag, touch);
+            }
+            if (release)
+            {
+                touch.pressStarted = false;
+                if (!touch.dragStarted)
+                {
+                    long now = (long)(Time.time * 1000);
+                    dispatchTouch(EventMessageType.onClick, touch);
+                    if (touch.clickTime > 0 && now - touch.clickTime < doubleClickInterval)
+                    {
+                        dispatchTouch(EventMessageType.onDoubleClick, touch);
+                        now = 0;
+                    }
+                    touch.clickTime = now;
+                }
+            }
+        }
+
+        static void dispatchTouch(EventMessageType type, MouseOrTouch touch)
+        {
+            dispatch.applyCommand(new EventMessage() { type = type.ToString(), args = new object[] { touch } });
         }
 
         public static void startInput(Action<string> onChange, Action<string> onSubmit)
@@ -167,24 +249,11 @@ namespace garnotix.units
             onInputChange = onChange;
             onInputSubmit = onSubmit;
             inputStr = string.Empty;
-            switch (Application.platform)
+            if (!isPhone)
             {
-                case RuntimePlatform.IPhonePlayer:
-                case RuntimePlatform.PS3:
-                case RuntimePlatform.XBOX360:
-                case RuntimePlatform.Android:
-                case RuntimePlatform.WP8Player:
-                case RuntimePlatform.BlackBerryPlayer:
-                case RuntimePlatform.TizenPlayer:
-                    break;
-                default:
-                    {
-                        cursorIndex = cursorInterval;
-                        cursor = string.Empty;
-                        GlobalManager.update.addEvent(onPCInput);
-                        break;
-                    }
-
+                cursorIndex = cursorInterval;
+                cursor = string.Empty;
+                GlobalManager.update.addEvent(onPCInput);
             }
 
         }
