@@ -120,6 +120,7 @@ public static class Commands
             go = Find(args.Substring(0, i));
             if (go == null) { Missing(args.Substring(0, i)); return; }
         }
+        else if (!Reachable(go)) return;
         go.SendMessage(method);
         Engine.RunFrame();
     }
@@ -139,6 +140,7 @@ public static class Commands
             if (from != null) Missing(target);
             return;
         }
+        if (!Reachable(from)) return;
         Input.mousePosition = ScreenPoint(from);
         Input.SetMouseButton(0, true);
         from.SendMessage("OnPress", true);
@@ -148,6 +150,15 @@ public static class Commands
         Input.SetMouseButton(0, false);
         if (from) from.SendMessage("OnPress", false);
         Engine.RunFrame();
+    }
+
+    // Unity's input reaches only an object active in the scene whose collider, where it has one, is on.
+    static bool Reachable(GameObject go)
+    {
+        Collider collider = go.GetComponent<Collider>();
+        if (go.activeInHierarchy && (collider == null || collider.enabled)) return true;
+        Console.Out.WriteLine(go.name + (go.activeInHierarchy ? ": its collider is off" : ": not active"));
+        return false;
     }
 
     static Vector3 ScreenPoint(GameObject go)

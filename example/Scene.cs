@@ -41,7 +41,8 @@ public static class Scene
         root.SetActive(false);
         LoginScale scale = root.AddComponent<LoginScale>();
         scale.mainPanel = root;
-        Fill(scale, "startBg");
+        Fill(scale);
+        scale.bgList.Add(scale.startBg);
 
         LoginPanel login = Add<LoginPanel>(root, "LoginPanel");
         registerPanel register = Add<registerPanel>(root, "registerPanel");
@@ -141,12 +142,13 @@ public static class Scene
         {
             luck.apples[i] = Fill(Add<ApplePrefab>(luck.gameObject, "apple" + i, 100 * i - 400, -200));
             luck.items[i] = Fill(Add<AppleItem>(luck.gameObject, "item" + i, 100 * i - 400, 100));
-            luck.items[i].id = i;
+            // A lamp's id is the code its apple bets with, the BetFace event's ItemId.
+            luck.items[i].id = i * 2 + 1;
         }
         Fill(luck);
         Button(luck.gameObject, "closeButton", null, null, null, luck.gameObject);
 
-        BuildRoom(roomPanel, lobby.gameObject, luck.gameObject);
+        BuildRoom(roomPanel, lobby.gameObject, luck.gameObject, scale);
         Fill(message);
 
         foreach (GameObject panel in new[] { register.gameObject, account.gameObject, createPlayer, lobby.gameObject,
@@ -158,7 +160,7 @@ public static class Scene
 
     // The room: RoomPanelOL, RoomUi and PlayCardManage on "room"; cards are laid out in its frame
     // (screen centre = origin, colliders to hit at z -10, cards at z 0).
-    static void BuildRoom(GameObject roomPanel, GameObject lobby, GameObject luck)
+    static void BuildRoom(GameObject roomPanel, GameObject lobby, GameObject luck, LoginScale scale)
     {
         GameObject room = Child(roomPanel, "room");
         RoomPanelOL ol = room.AddComponent<RoomPanelOL>();
@@ -181,9 +183,12 @@ public static class Scene
         }
         Child(room, "PlayColider", 0, 80, -10).AddComponent<BoxCollider>().size = new Vector3(800, 300, 0);
 
-        ui.myFrame = Frame(room, "myFrame", -450, -150, true, new Vector3(200, 120, 0));
-        ui.downFrame = Frame(room, "downFrame", 450, 150, false, new Vector3(-200, -40, 0));
-        ui.upFrame = Frame(room, "upFrame", -450, 150, true, new Vector3(200, -40, 0));
+        // Seats at the screen's left and right edges (LoginScale keeps them there).
+        ui.myFrame = Frame(room, "myFrame", -512, -150, true, new Vector3(200, 120, 0));
+        ui.downFrame = Frame(room, "downFrame", 512, 150, false, new Vector3(-200, -40, 0));
+        ui.upFrame = Frame(room, "upFrame", -512, 150, true, new Vector3(200, -40, 0));
+        scale.leftOffsetList.AddRange(new[] { ui.myFrame.gameObject, ui.upFrame.gameObject });
+        scale.rightOffsetList.Add(ui.downFrame.gameObject);
 
         // Meld choices: three rows chained leftwards.
         ui.eatCardGrid = Child(room, "eatCardGrid", 300, 0).transform;
@@ -199,8 +204,10 @@ public static class Scene
         }
 
         // Operation buttons: claim, eat, win (each a sprite and a collider), give up, background.
+        // They and the meld choices keep their place in proportion to the screen's width.
         ui.operationPanel = Child(room, "operationPanel");
         ui.operationButton = Child(room, "operationButton", 200, -30).transform;
+        scale.positionScaleList.AddRange(new[] { ui.operationButton.gameObject, ui.eatCardGrid.gameObject });
         GameObject buttons = ui.operationButton.gameObject;
         foreach (var (name, method) in new[] { ("touch", "actoinTouch"), ("eat", "actoinEat"), ("win", "actoinWin") })
         {

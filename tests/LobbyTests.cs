@@ -207,7 +207,7 @@ public class LobbyTests
 
         h.Serve("event BetFace ItemId=3 Money=500L\n");
         Assert.True(h.Until(() => Text(h, p + "winLabel") == "500"));
-        for (int i = 0; i < 9; i++) Assert.Equal(i != 3, Active(h, p + "item" + i + "/shade"));
+        for (int i = 0; i < 9; i++) Assert.Equal(i != 1, Active(h, p + "item" + i + "/shade"));
         Assert.Equal("0", Text(h, p + "apple1/abetLabel"));
     }
 

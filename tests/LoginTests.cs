@@ -30,9 +30,24 @@ public class LoginTests
         Assert.True(h.Printed("disconnect Plate"), h.Out);
     }
 
-    // Job 2
+    // Job 2: the host's SCREEN_SIZE fits the scene (UI Root, the login background, the seats, the action buttons)
     [Theory]
-    [InlineData(LoginScale.ScaleStyle.fill, 0.5f, 0.5f, 2f)]
+    [InlineData("512x682", 0.5f, 2f, -512, 200)]
+    [InlineData("2048x682", 1f, 1f, -1024, 400)]
+    public void Job2_ScreenSizeFitsTheScene(string size, float root, float bg, float left, float buttons)
+    {
+        System.Environment.SetEnvironmentVariable("SCREEN_SIZE", size);
+        using var h = new Harness();
+        System.Environment.SetEnvironmentVariable("SCREEN_SIZE", null);
+        Assert.Equal(root, h.Find("UI Root").transform.localScale.x, 4);
+        Assert.Equal(bg, h.Find("UI Root/startBg").transform.localScale.x, 4);
+        Assert.Equal(left, h.Find("UI Root/RoomPanel/room/upFrame").transform.localPosition.x, 3);
+        Assert.Equal(-left, h.Find("UI Root/RoomPanel/room/downFrame").transform.localPosition.x, 3);
+        Assert.Equal(buttons, h.Find("UI Root/RoomPanel/room/operationButton").transform.localPosition.x, 3);
+    }
+
+    // Rule: LoginScale's other styles, with a design twice the screen's width
+    [Theory]
     [InlineData(LoginScale.ScaleStyle.width, 0.5f, 0.5f, 1f)]
     [InlineData(LoginScale.ScaleStyle.height, 1f, 1f, 1f)]
     [InlineData(LoginScale.ScaleStyle.full, 0.5f, 1f, 1f)]

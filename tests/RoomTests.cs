@@ -92,7 +92,7 @@ public class RoomTests
         Send(h, "event ShowOpCard PlayersCardType=1 ItemId=25b PlayersCardActorNr=8 LastCardCount=19");
         Assert.True(h.Until(() => Panel(h).curActorNr == 8), h.Out);
         Transform open = h.Find(Room + "cardGrid/cardLongPrefab(Clone)").transform;
-        Assert.True(h.Until(() => open.localPosition == new Vector3(250, 110, 0)), open.localPosition.ToString());
+        Assert.True(h.Until(() => open.localPosition == new Vector3(312, 110, 0)), open.localPosition.ToString());
         Assert.Equal(1, h.Find(Room + "myFrame/cardPile").transform.childCount);
         Assert.Equal("19", Text(h, "labelCardCount"));
         // Playing while Bob's open card shows sends that card to his pile.
@@ -121,7 +121,8 @@ public class RoomTests
         h.Do("click " + Room + "operationButton/touch", "click " + Room + "operationButton/win", "click " + Room + "operationButton/giveUp");
         Assert.True(h.Printed("op CancelAction ItemId=25b:byte"), h.Out);
         Assert.Contains("op ConfirmActoin GameAction=2b:byte\n", h.Out);
-        Assert.Contains("op ConfirmActoin GameAction=7b:byte\n", h.Out);
+        Assert.Contains("win: its collider is off", h.Out);
+        Assert.DoesNotContain("op ConfirmActoin GameAction=7b", h.Out);
         h.Do("click " + Room + "operationButton/eat");
         Assert.Equal(2, h.Find(Room + "eatCardGrid/eatCardList0/grid").transform.childCount);
         h.Do("click " + Room + "eatCardGrid/eatCardList0/grid/New Game Object[0]");
@@ -150,6 +151,9 @@ public class RoomTests
         CardPrefab card = h.Get<CardPrefab>(Room + "cardGrid/cardPrefab(Clone)");
         Assert.Equal(0.8f, card.frontGround.color.r, 3);
         Assert.False(card.GetComponent<BoxCollider>().enabled);
+        Assert.True(h.Until(() => card.gameObject.activeInHierarchy), h.Out);
+        h.Do("drag " + Room + "cardGrid/cardPrefab(Clone) " + Room + "PlayColider");
+        Assert.Contains("cardPrefab(Clone): its collider is off", h.Out);
         h.Do("click UI Root/RoomPanel/room cancelUseAI");
         Assert.True(h.Printed("op CancelUseAI"), h.Out);
         Assert.Equal("系统维护", Text(h, "messageOb/messageLabel"));
@@ -185,7 +189,7 @@ public class RoomTests
         Assert.True(Shown(h, "operationButton"));
         Assert.Equal(Color.white, h.Get<UISprite>(Room + "operationButton/touch/sprite").color);
         Assert.Equal(8, Panel(h).curActorNr);
-        Assert.Equal(new Vector3(250, 110, 0), Panel(h).curCardPrefab.transform.localPosition);
+        Assert.Equal(new Vector3(312, 110, 0), Panel(h).curCardPrefab.transform.localPosition);
         Assert.True(Shown(h, "myFrame/clockOb") && Shown(h, "slideOb"));
         Assert.Equal("12", Text(h, "myFrame/timeLabel"));
     }

@@ -33,9 +33,19 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1024;
-        public static int height { get; private set; } = 682;
+        public static int width { get; private set; }
+        public static int height { get; private set; }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+
+        static Screen() => Reset();
+
+        // SCREEN_SIZE=WIDTHxHEIGHT, read at start and at each engine reset; 1024x682 when unset.
+        internal static void Reset()
+        {
+            string[] size = (Environment.GetEnvironmentVariable("SCREEN_SIZE") ?? "1024x682").Split('x');
+            width = int.Parse(size[0]);
+            height = int.Parse(size[1]);
+        }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {

@@ -70,6 +70,7 @@ namespace UnityEngine
             coroutines.Clear();
             Resources.registry.Clear();
             Input.Clear();
+            Screen.Reset();
             Time.frameCount = 0;
             Time.time = 0;
         }
