@@ -35,7 +35,7 @@ public class DiamondEffect : MonoBehaviour {
 
 			go.transform.localScale=new Vector3(0,0,0);
 
-			var scale=UnityEngine.Random.Range(1,2);
+			var scale=UnityEngine.Random.Range(1f,2f);
 			HOTween.To(go.transform,0.5f,new TweenParms().Prop("localScale",new Vector3(scale,scale,1)).
 			          Loops(-1,LoopType.YoyoInverse).Ease(EaseType.Linear));
 
@@ -77,7 +77,7 @@ public class DiamondEffect : MonoBehaviour {
         Destroy(gameObject);
     }
 
-    void OndOnDisable()
+    void OnDisable()
     {
         DeleteMy();
     }

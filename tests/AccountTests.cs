@@ -147,7 +147,7 @@ public class AccountTests
         Assert.Equal("3", h.Get<UILabel>("UI Root/UserInofPanel/gradeLabel").text);
         Assert.Equal("75%", h.Get<UILabel>("UI Root/UserInofPanel/winningLabel").text);
         Assert.Equal("vip_1", h.Get<UISprite>("UI Root/UserInofPanel/VipSprite").spriteName);
-        h.Do("click UI Root/UserInofPanel setSex0", "click UI Root/UserInofPanel chooseLanguage1", "click UI Root/UserInofPanel/closeButton");
+        h.Do("click UI Root/UserInofPanel setSex0", "click UI Root/UserInofPanel chooseLanguage2", "click UI Root/UserInofPanel/closeButton");
         Assert.True(h.Printed("op SetUser Code=2b:byte Sex=0:int"), h.Out);
         Assert.True(h.Printed("op SetUser Code=5b:byte Count=1:int"), h.Out);
         h.Do("click UI Root/GameLobbyPanel/userInfoButton", "click UI Root/UserInofPanel evenLogout");

@@ -34,6 +34,7 @@ public class LoginTests
     [Theory]
     [InlineData("512x682", 0.5f, 2f, -512, 200)]
     [InlineData("2048x682", 1f, 1f, -1024, 400)]
+    [InlineData("2048x1364", 2f, 1f, -512, 200)]
     public void Job2_ScreenSizeFitsTheScene(string size, float root, float bg, float left, float buttons)
     {
         System.Environment.SetEnvironmentVariable("SCREEN_SIZE", size);
@@ -141,6 +142,7 @@ public class LoginTests
         Assert.True(h.Find("UI Root/LoginPanel").activeSelf);
         Assert.Equal("alice01", h.Get<UIInput>("UI Root/LoginPanel/userName").value);
         Assert.Equal(password, h.Get<UIInput>("UI Root/LoginPanel/passWord").value);
+        Assert.Equal(password, SaveManager.GetPassWord());
         Assert.Equal(keep, h.Get<UIToggle>("UI Root/LoginPanel/passWordToggle").value);
     }
 
@@ -191,6 +193,17 @@ public class LoginTests
         Assert.True(h.Printed("HTTP CheckUserName.aspx username=" + id), h.Out);
         Assert.True(h.Printed("HTTP " + string.Format(request, id, id.Substring(25))), h.Out);
         Assert.True(h.Printed("op Login Password=\"tok2\""), h.Out);
+    }
+
+    // Job 4: the name check fails on the network
+    [Fact]
+    public void Job4_GuestLoginWithoutTheServerPrompts()
+    {
+        using var h = new Harness();
+        h.server.Stop();
+        h.Do("click UI Root/LoginPanel loginGuest");
+        Assert.True(h.Printed("prompt 无法连接到服务器"), h.Out);
+        Assert.False(h.Find("UI Root/LoginPanel/waitPanel").activeSelf);
     }
 
     // Rule: login name and password lengths (TrueLength: Chinese counts 2)

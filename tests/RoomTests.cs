@@ -125,6 +125,7 @@ public class RoomTests
         Assert.DoesNotContain("op ConfirmActoin GameAction=7b", h.Out);
         h.Do("click " + Room + "operationButton/eat");
         Assert.Equal(2, h.Find(Room + "eatCardGrid/eatCardList0/grid").transform.childCount);
+        Assert.Equal(0.3f, h.Get<CardPrefab>(Room + "eatCardGrid/eatCardList0/grid/New Game Object[0]/cardPrefab(Clone)[2]").frontGround.color.a, 3);
         h.Do("click " + Room + "eatCardGrid/eatCardList0/grid/New Game Object[0]");
         Assert.True(Shown(h, "eatCardGrid/eatCardList1"));
         h.Do("click " + Room + "eatCardGrid/eatCardList1/grid/New Game Object[1]");
@@ -292,6 +293,14 @@ public class RoomTests
         h.Do("click UI Root/RoomPanel/room/RoomTask sendGetReward");
         Assert.True(h.Printed("op GetReward Type=1b:byte"), h.Out);
         Assert.True(h.Until(() => Text(h, "RoomTask/timeLabel") == "获得500金币"), h.Out);
+        Send(h, "event QuestChanged Properties={5: {0b: 5, 1b: 1, 3b: 200, 4b: 5, 8b: true, 9b: true}}");
+        Assert.True(h.Until(() => h.Find(Room + "Task_EffectDiamond(Clone)") != null), h.Out);
+        Assert.Equal("获得200金币5紫钻", h.Get<DiamondEffect>(Room + "Task_EffectDiamond(Clone)").diamondLabel.text);
+        h.Serve("on Leave\nreply 0");
+        h.Do("click UI Root/RoomPanel/room exitRoom");
+        Assert.True(h.Until(() => h.Find("UI Root/GameLobbyPanel").activeSelf), h.Out);
+        h.Frames(100);
+        Assert.Equal("获得500金币", Text(h, "RoomTask/timeLabel"));
     }
 
     // Rule: RoomTask's time text (the reply's Time plus the first second)

@@ -63,6 +63,9 @@ public class UIToggle : MonoBehaviour
             EventDelegate.Execute(onChange);
         }
     }
+
+    // A click on the toggle flips it.
+    void OnClick() { value = !value; }
 }
 
 public class UIProgressBar : MonoBehaviour

@@ -83,7 +83,7 @@ namespace ALMETRA.Operations
         /// <summary>
         /// 口令历史中已存在令牌。
         /// </summary>
-       [Description("因被锁定而无法进行验证")]
+       [Description("令牌无效")]
         InvalidToken = 11,
         /// <summary>
         /// 提供的匿名身份验证为空或者无效。

@@ -347,7 +347,7 @@ namespace com.spring.paohuzi
         }
         IEnumerator _getVersionInformation(string channe, Action<ArrayList> doVersion)
         {
-            WWW www = new WWW("http://files.cardhall.example/d/ver.ini");
+            WWW www = new WWW("https://files.cardhall.example/d/ver.ini");
             yield return www;
             if (www.error == null)
             {
@@ -379,6 +379,7 @@ namespace com.spring.paohuzi
             form.AddField("username", name);
             WWW www = new WWW(url + "CheckUserName.aspx", form);
             yield return www;
+            int code = -100;
             if (www.error != null)
             {
                 LogManager.fail("检测用户名错误:", www.error);
@@ -386,9 +387,9 @@ namespace com.spring.paohuzi
             else
             {
                 LogManager.debug("检测用户名返回", name, www.text);
+                JsonObject ajaxData = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(www.text);
+                code = Convert.ToInt32(ajaxData["ReturnCode"]);
             }
-            JsonObject ajaxData = (JsonObject)SimpleJson.SimpleJson.DeserializeObject(www.text);
-            int code = Convert.ToInt32(ajaxData["ReturnCode"]);
             if (doCheck != null)
             {
                 doCheck(code == 0);

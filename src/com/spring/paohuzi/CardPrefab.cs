@@ -77,8 +77,8 @@ namespace com.spring.paohuzi
 
 		public void spriteColor(bool isGrey){
 			Color c1 = Color.white;
+			c1.a = frontGround.color.a;
 			if (isGrey) {
-				c1.a = 1;
 				c1.r = .8f;
 				c1.g = .8f;
 				c1.b = .8f;

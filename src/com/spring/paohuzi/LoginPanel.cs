@@ -214,7 +214,7 @@ namespace com.spring.paohuzi {
         void doLogin(string a) {
             isCheckedPassWord();
             SaveManager.SaveUserName(userNameStr);
-            SaveManager.SavePassWord(passWordStr);
+            SaveManager.SavePassWord(isSavePassWord ? passWordStr : string.Empty);
             if (PhotonClient.isConnected) {
                 UserClient.login(a);
             } else {

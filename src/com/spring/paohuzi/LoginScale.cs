@@ -52,6 +52,8 @@ namespace com.spring.paohuzi {
                 //不足则单独放大
                 if (bgScale < 1) {
                     bgScale = 1 / bgScale;
+                } else {
+                    bgScale = 1f;
                 }
             } else if (scaleStyle == ScaleStyle.width) {
                 scale *= sw;

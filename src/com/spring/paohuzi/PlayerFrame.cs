@@ -56,8 +56,8 @@ namespace com.spring.paohuzi
 		/// listener, never the new one.
 		/// </summary>
 		public void Init(PlayerData player) {
-			this.player=player;
 			clear();
+			this.player=player;
 			showInfo(true);
 			turnEffect.turnFront();
 			PlayerUpDate ();
@@ -126,7 +126,7 @@ namespace com.spring.paohuzi
 					nx = cardPile.childCount % 6 * 24;
 				else
 					nx = (5 - cardPile.childCount % 6) * 24;
-				float ny = i / 6 * -37;
+				float ny = cardPile.childCount / 6 * -37;
 				CardData card = new CardData();
 				card.id = cardId;
 			

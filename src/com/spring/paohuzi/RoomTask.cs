@@ -103,6 +103,7 @@ namespace com.spring.paohuzi
 
             PhotonClient.removeOpListener(OperationCode.FindReward, FindReward);
             PhotonClient.removeOpListener(OperationCode.GetReward, GetReward);
+            GlobalManager.removeInterval(setTime);
 
             // Snap back to the hidden spot so a re-enable never starts half open.
             transform.localPosition = new Vector3(stratX - width1, transform.localPosition.y, transform.localPosition.z); ;
@@ -401,24 +402,24 @@ namespace com.spring.paohuzi
                     else if (task.isReward)
                     {
                         string rewardStr = "获得";
-                        // The prefab path is built by appending a name for each reward kind, so
-                        // only a task with exactly one kind gives a single prefab name.
+                        // Each reward kind names its effect prefab; with several kinds the last one
+                        // set (ticket over diamond over gold) is shown.
                         string type = "Prefabs/";
                         if (task.rewardGold > 0)
                         {
                             rewardStr = rewardStr + task.rewardGold + "金币";
-                            type = type + "Task_EffectMoney";
+                            type = "Prefabs/Task_EffectMoney";
                             
                         }
                         if (task.rewardDiamond > 0)
                         {
                             rewardStr = rewardStr + task.rewardDiamond + "紫钻";
-                            type = type + "Task_EffectDiamond";
+                            type = "Prefabs/Task_EffectDiamond";
                         }
                         if (task.rewarDticket > 0)
                         {
                             rewardStr = rewardStr + task.rewarDticket + "参赛券";
-                            type = type + "Task_EffectCoupon";
+                            type = "Prefabs/Task_EffectCoupon";
                         }
                         
                         FinishTaskEffect(rewardStr, type);

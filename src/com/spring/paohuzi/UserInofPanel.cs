@@ -162,14 +162,14 @@ namespace com.spring.paohuzi
 
             if (language == 1)
             {
-                Button0_0.SetActive(true);
-                Button0_1.SetActive(true);
+                Button1_0.SetActive(true);
+                Button1_1.SetActive(true);
 
             }
             else
             {
-                Button0_0.SetActive(false);
-                Button0_1.SetActive(false);
+                Button1_0.SetActive(false);
+                Button1_1.SetActive(false);
             }
         }
 
@@ -192,17 +192,17 @@ namespace com.spring.paohuzi
 
         private void chooseLanguage1()
         {
-            language = 1;
+            language = 0;
         }
 
         private void chooseLanguage2()
         {
-            language = 2;
+            language = 1;
         }
 
         private void chooseLanguage3()
         {
-            language = 3;
+            language = 2;
         }
 
         private void setSex0()
