@@ -22,9 +22,8 @@ public class AccountTests
         return h;
     }
 
-    // Job 5
     [Fact]
-    public void Job5_QQSignInSendsAppIdAndKey()
+    public void QQSignInSendsAppIdAndKey()
     {
         using var h = new Harness();
         string token = null;
@@ -34,9 +33,8 @@ public class AccountTests
         Assert.Contains("HTTP SignIn.aspx appid=2 appkey=key9 openid=open1 openkey=okey1", h.Out);
     }
 
-    // Job 6
     [Fact]
-    public void Job6_RegisterChecksFieldsThenSignsUpAndLogsIn()
+    public void RegisterChecksFieldsThenSignsUpAndLogsIn()
     {
         using var h = new Harness();
         h.Serve("on CheckUserName.aspx\nhttp {\"ReturnCode\":0}\non SignUp.aspx\nhttp {\"ReturnCode\":0,\"Token\":{\"Id\":\"tok3\"}}");
@@ -60,7 +58,7 @@ public class AccountTests
     [InlineData("passWord", "12345", "密码不能少于6个字符")]
     [InlineData("passWord", "1234567890123456789", "密码不能超过18个字符")]
     [InlineData("passWord", "pass_12", "密码只能由字母和数字组成")]
-    public void Rule_RegisterChecksEachFieldOnLeaving(string field, string value, string message)
+    public void RegisterChecksEachFieldOnLeaving(string field, string value, string message)
     {
         using var h = new Harness();
         h.Serve("on CheckUserName.aspx\nhttp {\"ReturnCode\":1}");
@@ -70,11 +68,11 @@ public class AccountTests
         Assert.False(h.Find("UI Root/registerPanel/spritePass").activeSelf);
     }
 
-    // Job 7: change or reset the password, then offer it to the login panel
+    // change or reset the password, then offer it to the login panel
     [Theory]
     [InlineData("sendRevise", "ChangePassword.aspx Username=alice01 Password=secret1 NewPassword=newpass2", "修改密码成功", "newpass2")]
     [InlineData("sendRest", "RestPhone.aspx Username=alice01 Phone=13812345678 Code=1234 Password=secret1", "重置密码成功", "secret1")]
-    public void Job7_PasswordChangeOrResetIsOfferedToLogin(string send, string request, string prompt, string saved)
+    public void PasswordChangeOrResetIsOfferedToLogin(string send, string request, string prompt, string saved)
     {
         using var h = new Harness();
         h.Serve("on CheckUserName.aspx\nhttp {\"ReturnCode\":1}\non " + request.Split(' ')[0] + "\nhttp {\"ReturnCode\":0}");
@@ -93,7 +91,7 @@ public class AccountTests
 
     // Rule: each UserIdManager send fixes one failing step (name, password, mail/phone, code), then sends
     [Fact]
-    public void Rule_UserIdManagerFixesOneStepPerSend()
+    public void UserIdManagerFixesOneStepPerSend()
     {
         using var h = new Harness();
         h.Serve("on CheckUserName.aspx\nhttp {\"ReturnCode\":1}\non AddEmail.aspx\nhttp {\"ReturnCode\":0}");
@@ -115,9 +113,8 @@ public class AccountTests
         Assert.False(h.Find("UI Root/UserIdManager").activeSelf);
     }
 
-    // Job 8
     [Fact]
-    public void Job8_ForumPostsAndReadsThreads()
+    public void ForumPostsAndReadsThreads()
     {
         using var h = new Harness();
         var panel = h.Get<LoginPanel>("UI Root/LoginPanel");
@@ -132,9 +129,8 @@ public class AccountTests
         Assert.Contains("HTTP MyThread.aspx ServerId=15 Username=alice01", h.Out);
     }
 
-    // Job 9
     [Fact]
-    public void Job9_ProfileShowsFiguresSendsEditsAndLogsOut()
+    public void ProfileShowsFiguresSendsEditsAndLogsOut()
     {
         using var h = new Harness();
         h.Login("Sex=1 Count=2");
@@ -160,12 +156,12 @@ public class AccountTests
         Assert.False(h.Find("UI Root/UserInofPanel").activeSelf);
     }
 
-    // Job 10: an owned head is set; a VIP head above the level or an unaffordable one prompts
+    // an owned head is set; a VIP head above the level or an unaffordable one prompts
     [Theory]
     [InlineData("commonGrid/item0", "op SetUser Code=0b:byte Avatar=\"0\":string")]
     [InlineData("vipGrid/item1", "prompt 您的VIP等级不足，无法使用该头像，是否前往商城？")]
     [InlineData("commonGrid/item2", "prompt 商品价格为：9000金币，您的金币不足，是否前往商城？")]
-    public void Job10_ChoosingAHeadSetsItOrPrompts(string item, string expected)
+    public void ChoosingAHeadSetsItOrPrompts(string item, string expected)
     {
         using var h = HeadPanel();
         h.Do("click UI Root/UserInofPanel/ChooseHeadPanel/" + item + " chooseLeft", "click UI Root/UserInofPanel/ChooseHeadPanel sendSetHead");
@@ -173,9 +169,9 @@ public class AccountTests
         Assert.Equal(expected.StartsWith("op"), !h.Find("UI Root/UserInofPanel/ChooseHeadPanel").activeSelf);
     }
 
-    // Job 10: an unowned head is bought, then set
+    // an unowned head is bought, then set
     [Fact]
-    public void Job10_BuyingAHeadSetsItAndRefreshesItems()
+    public void BuyingAHeadSetsItAndRefreshesItems()
     {
         using var h = HeadPanel();
         h.Serve("on BuyShop\nreply 0");
@@ -193,9 +189,8 @@ public class AccountTests
         Assert.Single(h.Out.Split('\n'), l => l.StartsWith("op SetUser"));
     }
 
-    // Job 11
     [Fact]
-    public void Job11_RequestsWithoutAScreenReachTheServer()
+    public void RequestsWithoutAScreenReachTheServer()
     {
         using var h = new Harness();
         h.Login();
@@ -219,9 +214,9 @@ public class AccountTests
             Assert.True(h.Printed(line), line + "\n" + h.Out);
     }
 
-    // Job 11: the stored receipt is sent again after login
+    // the stored receipt is sent again after login
     [Fact]
-    public void Job11_StoredReceiptIsSentAgainAfterLogin()
+    public void StoredReceiptIsSentAgainAfterLogin()
     {
         using var h = new Harness();
         PlayerPrefs.SetString("key_Bill", Convert.ToBase64String(new byte[] { 7, 8 }));

@@ -29,9 +29,8 @@ public class LobbyTests
     static T Spawn<T>(string prefab) where T : Component =>
         ((GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab))).GetComponent<T>();
 
-    // Job 12
     [Fact]
-    public void Job12_LobbyTableEntersRoomOrPromptsShop()
+    public void LobbyTableEntersRoomOrPromptsShop()
     {
         using var h = new Harness();
         h.Login();
@@ -58,9 +57,8 @@ public class LobbyTests
         Assert.True(h.Printed("op Join"));
     }
 
-    // Job 13
     [Fact]
-    public void Job13_ShopListsGoodsAndBuys()
+    public void ShopListsGoodsAndBuys()
     {
         using var h = new Harness();
         h.Login();
@@ -84,9 +82,8 @@ public class LobbyTests
         Assert.True(h.Printed("[info] prompt 游戏币不够"));
     }
 
-    // Job 14
     [Fact]
-    public void Job14_TaskListShowsClaimsAndRedraws()
+    public void TaskListShowsClaimsAndRedraws()
     {
         using var h = new Harness();
         h.Login();
@@ -111,9 +108,8 @@ public class LobbyTests
         Assert.Equal(Game.game.taskDict.Count, h.Find(Lobby + "taskGrid").transform.childCount);
     }
 
-    // Job 15
     [Fact]
-    public void Job15_LoginRewardFlipsTheDay()
+    public void LoginRewardFlipsTheDay()
     {
         using var h = new Harness();
         h.Login();
@@ -131,9 +127,8 @@ public class LobbyTests
         Assert.Equal(-1, Game.game.loginDay);
     }
 
-    // Job 16
     [Fact]
-    public void Job16_SystemMessagesQueueSlideAndEscapeQuits()
+    public void SystemMessagesQueueSlideAndEscapeQuits()
     {
         using var h = new Harness();
         h.Login();
@@ -157,9 +152,8 @@ public class LobbyTests
         Assert.Equal(y0, banner.localPosition.y, 2);
     }
 
-    // Job 17
     [Fact]
-    public void Job17_SettingsKeepVolumesAndVibration()
+    public void SettingsKeepVolumesAndVibration()
     {
         using var h = new Harness();
         h.Login();
@@ -190,9 +184,8 @@ public class LobbyTests
         Assert.Contains("Handheld.Vibrate", h.Out);
     }
 
-    // Job 27
     [Fact]
-    public void Job27_GoodLuckBetAndResult()
+    public void GoodLuckBetAndResult()
     {
         using var h = new Harness();
         h.Login();
@@ -211,9 +204,8 @@ public class LobbyTests
         Assert.Equal("0", Text(h, p + "apple1/abetLabel"));
     }
 
-    // Job 28
     [Fact]
-    public void Job28_TouchListenersAndPCTextInput()
+    public void TouchListenersAndPCTextInput()
     {
         using var h = new Harness();
         int clicks = 0, doubles = 0;
@@ -252,12 +244,12 @@ public class LobbyTests
         Assert.Equal("ac", changes[^1]);
     }
 
-    // Job 28 (shake along each axis, at most once a second)
+    // Shake along each axis, at most once a second
     [Theory]
     [InlineData(1.6f, 0f, 0f)]
     [InlineData(0f, -1.6f, 0f)]
     [InlineData(0f, 0f, 1.6f)]
-    public void Job28_ShakeOnEachAxis(float x, float y, float z)
+    public void ShakeOnEachAxis(float x, float y, float z)
     {
         using var h = new Harness();
         int shakes = 0;
@@ -279,9 +271,8 @@ public class LobbyTests
         Assert.Equal(2, shakes);
     }
 
-    // Job 29
     [Fact]
-    public void Job29_WidgetsShowTheirEffects()
+    public void WidgetsShowTheirEffects()
     {
         using var h = new Harness();
         var tabs = new GameObject("tabs");
@@ -379,7 +370,7 @@ public class LobbyTests
 
     // Rule: DataBase listeners (added once, runOnce, removal during broadcast, destroyed targets dropped)
     [Fact]
-    public void Rule_DataBaseListeners()
+    public void DataBaseListeners()
     {
         using var h = new Harness();
         var task = new TaskData();
@@ -408,7 +399,7 @@ public class LobbyTests
 
     // Rule: GlobalManager intervals (count, endless, removal inside a callback, same delegate twice) and timeouts
     [Fact]
-    public void Rule_GlobalManagerIntervalsAndTimeouts()
+    public void GlobalManagerIntervalsAndTimeouts()
     {
         using var h = new Harness();
         int counted = 0, endless = 0, removing = 0, twice = 0, timeout = 0, cancelled = 0;
@@ -435,7 +426,7 @@ public class LobbyTests
 
     // Rule: EventDispatch as TouchManager uses it (stop flag, target chain, removal)
     [Fact]
-    public void Rule_TouchDispatchStopTargetsAndRemoval()
+    public void TouchDispatchStopTargetsAndRemoval()
     {
         using var h = new Harness();
         var d = new TouchManager.TouchDispatch();

@@ -15,9 +15,8 @@ public class LoginTests
              "click UI Root/LoginPanel " + button);
     }
 
-    // Job 1
     [Fact]
-    public void Job1_StartUpSettingsPauseLogAndQuitClosesConnection()
+    public void StartUpSettingsPauseLogAndQuitClosesConnection()
     {
         using var h = new Harness();
         Assert.Equal(30, Application.targetFrameRate);
@@ -30,12 +29,12 @@ public class LoginTests
         Assert.True(h.Printed("disconnect Plate"), h.Out);
     }
 
-    // Job 2: the host's SCREEN_SIZE fits the scene (UI Root, the login background, the seats, the action buttons)
+    // the host's SCREEN_SIZE fits the scene (UI Root, the login background, the seats, the action buttons)
     [Theory]
     [InlineData("512x682", 0.5f, 2f, -512, 200)]
     [InlineData("2048x682", 1f, 1f, -1024, 400)]
     [InlineData("2048x1364", 2f, 1f, -512, 200)]
-    public void Job2_ScreenSizeFitsTheScene(string size, float root, float bg, float left, float buttons)
+    public void ScreenSizeFitsTheScene(string size, float root, float bg, float left, float buttons)
     {
         System.Environment.SetEnvironmentVariable("SCREEN_SIZE", size);
         using var h = new Harness();
@@ -53,7 +52,7 @@ public class LoginTests
     [InlineData(LoginScale.ScaleStyle.height, 1f, 1f, 1f)]
     [InlineData(LoginScale.ScaleStyle.full, 0.5f, 1f, 1f)]
     [InlineData(LoginScale.ScaleStyle.cut, 1f, 1f, 1f)]
-    public void Job2_LoginScaleFitsTheDesignToTheScreen(LoginScale.ScaleStyle style, float sx, float sy, float bg)
+    public void LoginScaleFitsTheDesignToTheScreen(LoginScale.ScaleStyle style, float sx, float sy, float bg)
     {
         using var h = new Harness();
         var root = new GameObject("fit");
@@ -82,7 +81,6 @@ public class LoginTests
         Assert.Equal(5, s.positionScaleList[0].transform.localPosition.y);
     }
 
-    // Job 3
     [Fact]
     public void LoginFillsThePlayerAndOpensTheLobby()
     {
@@ -94,12 +92,12 @@ public class LoginTests
         Assert.True(h.Find("UI Root/GameLobbyPanel").activeSelf);
     }
 
-    // Job 3: a running room or a missing name
+    // a running room or a missing name
     [Theory]
     [InlineData("GameId=\"r1\"", "UI Root/RoomPanel", "op GetCurrentGame")]
     [InlineData("NickName=\"\"", "UI Root/createPlayerPanel", null)]
     [InlineData("NickName=\"NULL_7\"", "UI Root/createPlayerPanel", null)]
-    public void Job3_LoginReplyEntersTheRoomOrAsksForAPlayer(string extra, string panel, string sent)
+    public void LoginReplyEntersTheRoomOrAsksForAPlayer(string extra, string panel, string sent)
     {
         using var h = new Harness();
         SignIn(h, Harness.LoginReply + " " + extra);
@@ -110,9 +108,9 @@ public class LoginTests
         Assert.DoesNotContain("op GetReward", h.Out);
     }
 
-    // Job 3: a refused Login, then the Reconnect event
+    // a refused Login, then the Reconnect event
     [Fact]
-    public void Job3_FailedLoginPromptsAndReconnectEventOpensTheRoom()
+    public void FailedLoginPromptsAndReconnectEventOpensTheRoom()
     {
         using var h = new Harness();
         SignIn(h, "reply InvalidOperationParameter");
@@ -127,11 +125,11 @@ public class LoginTests
         Assert.DoesNotContain("op Join", h.Out);
     }
 
-    // Job 3: saved name, and the password only when kept
+    // saved name, and the password only when kept
     [Theory]
     [InlineData(true, "secret1")]
     [InlineData(false, "")]
-    public void Job3_SavedNameAndPasswordAreRestoredOnEnable(bool keep, string password)
+    public void SavedNameAndPasswordAreRestoredOnEnable(bool keep, string password)
     {
         using var h = new Harness();
         h.Get<UIToggle>("UI Root/LoginPanel/passWordToggle").value = keep;
@@ -146,9 +144,9 @@ public class LoginTests
         Assert.Equal(keep, h.Get<UIToggle>("UI Root/LoginPanel/passWordToggle").value);
     }
 
-    // Job 3: goLogin, goCover, goGameRoom without gold
+    // goLogin, goCover, goGameRoom without gold
     [Fact]
-    public void Job3_CoverLoginAndRoomButtons()
+    public void CoverLoginAndRoomButtons()
     {
         using var h = new Harness();
         h.Do("click UI Root/LoginPanel goLogin", "click UI Root/LoginPanel/registerButton");
@@ -167,9 +165,9 @@ public class LoginTests
         Assert.False(h.Find("UI Root/RoomPanel").activeSelf);
     }
 
-    // Job 3: the version check on Start
+    // the version check on Start
     [Fact]
-    public void Job3_NewerVersionForcesTheDownload()
+    public void NewerVersionForcesTheDownload()
     {
         using var h = new Harness();
         h.Serve("on ver.ini\nhttp {\"Channe4\":{\"versionCode\":7,\"url\":\"http://127.0.0.1/app\",\"forcedCode\":7}}");
@@ -179,11 +177,10 @@ public class LoginTests
         Assert.Contains("Application.Quit", h.Out);
     }
 
-    // Job 4
     [Theory]
     [InlineData(0, "SignUp.aspx username={0} password={1}")]
     [InlineData(1, "SignIn.aspx openid={0} openkey={1}")]
-    public void Job4_GuestLoginSignsUpOrInWithTheDeviceId(int taken, string request)
+    public void GuestLoginSignsUpOrInWithTheDeviceId(int taken, string request)
     {
         using var h = new Harness();
         string id = SystemInfo.deviceUniqueIdentifier.Replace("-", "");
@@ -195,9 +192,9 @@ public class LoginTests
         Assert.True(h.Printed("op Login Password=\"tok2\""), h.Out);
     }
 
-    // Job 4: the name check fails on the network
+    // the name check fails on the network
     [Fact]
-    public void Job4_GuestLoginWithoutTheServerPrompts()
+    public void GuestLoginWithoutTheServerPrompts()
     {
         using var h = new Harness();
         h.server.Stop();
@@ -215,7 +212,7 @@ public class LoginTests
     [InlineData("alice01", "12345", "密码不能少于6个字符")]
     [InlineData("alice01", "1234567890123456789", "密码不能超过18个字符")]
     [InlineData("用户名", "secret1", null)]
-    public void Rule_GuestLoginChecksNameAndPasswordLengths(string name, string password, string message)
+    public void GuestLoginChecksNameAndPasswordLengths(string name, string password, string message)
     {
         using var h = new Harness();
         h.Do("type UI Root/LoginPanel/userName " + name, "type UI Root/LoginPanel/passWord " + password,

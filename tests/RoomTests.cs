@@ -37,9 +37,9 @@ public class RoomTests
 
     static List<CardPrefab> Column(Harness h, int i) => h.Get<CardPosition>(Room + "handCardGrid/CardPosition[" + i + "]").cardPreList;
 
-    // Job 18: seating
+    // seating
     [Fact]
-    public void Job18_JoinSeatsOthersShowsTipsAndLeaves()
+    public void JoinSeatsOthersShowsTipsAndLeaves()
     {
         using var h = Enter("event Join Actors=int[7, 8] ActorLocationList=Dictionary<int,int>{7: 2, 8: 3} ActorProperties={8: {NickName: \"Bob\"}}");
         Assert.True(h.Until(() => Text(h, "downFrame/nameLabel") == "Bob" && Shown(h, "downFrame/info")), h.Out);
@@ -54,9 +54,9 @@ public class RoomTests
         Assert.True(h.Until(() => h.Find("UI Root/GameLobbyPanel").activeSelf && !h.Find("UI Root/RoomPanel").activeSelf), h.Out);
     }
 
-    // Job 19: deal and hand
+    // deal and hand
     [Fact]
-    public void Job19_DealFillsTheHandAndDragMovesACard()
+    public void DealFillsTheHandAndDragMovesACard()
     {
         using var h = Enter();
         Send(h, Deal);
@@ -76,9 +76,9 @@ public class RoomTests
         Assert.Equal(-162.5f, card.transform.localPosition.x, 3);
     }
 
-    // Job 20: play
+    // play
     [Fact]
-    public void Job20_WaitTimeAllowsPlayAndOpenCardsFlyToTheirSeat()
+    public void WaitTimeAllowsPlayAndOpenCardsFlyToTheirSeat()
     {
         using var h = Enter();
         Send(h, Deal);
@@ -106,9 +106,9 @@ public class RoomTests
         Assert.True(h.Until(() => Panel(h).curState == 4 && Text(h, "labelCardCount") == "18"), h.Out);
     }
 
-    // Job 21: actions
+    // actions
     [Fact]
-    public void Job21_ActionButtonsNestedEatAndConfirmedMelds()
+    public void ActionButtonsNestedEatAndConfirmedMelds()
     {
         using var h = Enter();
         Send(h, "event ShowGameAction ItemId=25b Data=[{GameAction: 2b}, {GameAction: 1b, CardLists: [{CardList: [24b, 25b, 26b], ItemList: 3b, "
@@ -140,9 +140,9 @@ public class RoomTests
         Assert.Empty(Panel(h).playerDict);
     }
 
-    // Job 22: AI and notices
+    // AI and notices
     [Fact]
-    public void Job22_AiLocksTheHandAndNoticesShow()
+    public void AiLocksTheHandAndNoticesShow()
     {
         using var h = Enter();
         Send(h, "event DealCard BankerNr=7 Cards=[11b, 12b]\nevent UseAIStatus IsUseAI=true\nevent Message Age=\"系统维护\"\n"
@@ -165,9 +165,9 @@ public class RoomTests
         Assert.Equal(2, Panel(h).helpCount);
     }
 
-    // Job 23: reconnect
+    // reconnect
     [Fact]
-    public void Job23_ReconnectRebuildsTheTable()
+    public void ReconnectRebuildsTheTable()
     {
         using var h = Enter("");
         Send(h, "event Reconnect Data={MapName: \"老友场\", BombStep2: 3, LastCardCount2: 30, LastPutPlayer: 8, ItemId: 25b, ActorNr2: 8, PlayersCardType: 1, Sum: 7, AwaitTime: 12} "
@@ -200,9 +200,9 @@ public class RoomTests
         + "GroupTypeCards=[{64b: 1, 89b: [13b, 14b, 15b], 23b: 3, 4b: \"吃\"}, {64b: 1, 89b: [17b, 17b], 23b: 0, 4b: \"将\"}, {64b: 0, 89b: [16b, 16b, 16b], 23b: 6, 4b: \"碰\"}] ActorProperties=[";
     static string Row(int id, string name, int del) => "{1b: " + id + ", 10b: \"" + name + "\", 25b: \"1\", 29b: 1, 11b: 3, 14b: 5200L, 23b: " + del + ", 24b: 10, 26b: 2}";
 
-    // Job 24: settlement
+    // settlement
     [Fact]
-    public void Job24_SettlementShowsTheWinViewOffersHelpAndCountsBackToLobby()
+    public void SettlementShowsTheWinViewOffersHelpAndCountsBackToLobby()
     {
         using var h = Enter(Seats, "Ranking=1");
         Send(h, "event BrokeHelp Gold=2000 Count2=2\n" + Settle + Row(7, "Alice", 200) + ", " + Row(8, "Bob", -100) + ", " + Row(9, "Cat", -100) + "]");
@@ -258,9 +258,9 @@ public class RoomTests
         Assert.Equal(new[] { "Alice", "-20" }, frame("lostFrame2"));
     }
 
-    // Job 25: chat
+    // chat
     [Fact]
-    public void Job25_ChatSendsPhrasesShowsBubblesAndGuardsVipFaces()
+    public void ChatSendsPhrasesShowsBubblesAndGuardsVipFaces()
     {
         using var h = Enter(Seats, "Vip=0");
         h.Do("click " + Room + "talkButton", "click " + Room + "talkPicker/item0");
@@ -274,9 +274,9 @@ public class RoomTests
         Assert.DoesNotContain("op RaiseEvent Data={Type", h.Out);
     }
 
-    // Job 26: in-room task drawer and chest
+    // in-room task drawer and chest
     [Fact]
-    public void Job26_TaskDrawerAndChestCountdown()
+    public void TaskDrawerAndChestCountdown()
     {
         using var h = Enter();
         Send(h, "event QuestChanged Properties={5: {0b: 5, 1b: 1, 2b: \"打满10局\", 3b: 200}}");
