@@ -121,7 +121,7 @@ namespace com.spring.paohuzi
             timeLabel.text = string.Empty + playTime;
             // Zero here marks a drawn round: only the draw view and sound are shown and nothing
             // else is read from the data.
-            int userId = (int)data.getInt(ParameterCode.FirstSitUpIndex);
+            int userId = data.getInt(ParameterCode.FirstSitUpIndex);
 
             if (userId == 0)
             {
@@ -159,21 +159,21 @@ namespace com.spring.paohuzi
                 endButtonBack.SetActive(!isFurther);
                 endButtonLuck.SetActive(isFurther);
 
-                int multiple = (int)data.getInt(ParameterCode.RoomKey);
+                int multiple = data.getInt(ParameterCode.RoomKey);
                 LabelOdds.text = multiple + string.Empty;
 
-                int score = (int)data.getInt(ParameterCode.IsSelfDraw);
+                int score = data.getInt(ParameterCode.IsSelfDraw);
                 LabelConsumption.text = score + string.Empty;
 
-                int tunCount = (int)data.getInt(ParameterCode.NearGroup);
+                int tunCount = data.getInt(ParameterCode.NearGroup);
                 LabelTunCounts.text = tunCount + string.Empty;
 
-                int farScoreTiles = (int)data.getInt(ParameterCode.NearGangGroup);
+                int farScoreTiles = data.getInt(ParameterCode.NearGangGroup);
 
                 LabelTunCount.text = farScoreTiles + string.Empty;
 
-                bool IsTianHu = (bool)data.getBool(ParameterCode.IsAnyThig);
-                int huScore = (int)data.getInt(ParameterCode.KeyHoldingCards);
+                bool IsTianHu = data.getBool(ParameterCode.IsAnyThig);
+                int huScore = data.getInt(ParameterCode.KeyHoldingCards);
                 LabelHuScore.text = huScore + string.Empty;
 
                 if (IsTianHu)
@@ -185,7 +185,7 @@ namespace com.spring.paohuzi
 
                 if (data.has(ParameterCode.Wonderful_fan) == true)
                 {
-                    ArrayList fanArr = (ArrayList)data.getList(ParameterCode.Wonderful_fan);
+                    ArrayList fanArr = data.getList(ParameterCode.Wonderful_fan);
                     int cout = 0;
 
                     foreach (Hashtable fanObj in fanArr)
@@ -208,7 +208,7 @@ namespace com.spring.paohuzi
                 }
                 if (data.has(ParameterCode.Wonderful_tun) == true)
                 {
-                    ArrayList fanArr = (ArrayList)data.getList(ParameterCode.Wonderful_tun);
+                    ArrayList fanArr = data.getList(ParameterCode.Wonderful_tun);
                     int cout = 0;
 
                     foreach (Hashtable fanObj in fanArr)
@@ -225,7 +225,7 @@ namespace com.spring.paohuzi
                     }
                 }
 
-                ArrayList dataArr = (ArrayList)data.getList(ParameterCode.ActorProperties);
+                ArrayList dataArr = data.getList(ParameterCode.ActorProperties);
                 int winTime = 0;
 
                 foreach (Hashtable table in dataArr)
@@ -288,7 +288,7 @@ namespace com.spring.paohuzi
                         winTime++;
                     }
                 }
-                ArrayList handCards = (ArrayList)data.getList(ParameterCode.Cards);
+                ArrayList handCards = data.getList(ParameterCode.Cards);
 
                 // winTime is reused as a plain index: first for card x offsets (40 units apart),
                 // then for grid slots.
@@ -296,7 +296,7 @@ namespace com.spring.paohuzi
                 foreach (byte cardByte in handCards)
                 {
                     CardData cardData = new CardData();
-                    cardData.id = (byte)cardByte;
+                    cardData.id = cardByte;
                     GameObject obj = (GameObject)Instantiate(Resources.Load("Prefabs/cardPrefab"));
                     obj.transform.parent = cardCount;
                     CardPrefab card = obj.GetComponent<CardPrefab>();
@@ -306,7 +306,7 @@ namespace com.spring.paohuzi
                     winTime++;
                 }
                 winTime = 0;
-                ArrayList groups = (ArrayList)data.getList(ParameterCode.GroupTypeCards);
+                ArrayList groups = data.getList(ParameterCode.GroupTypeCards);
 
                 ArrayList paoGroups = new ArrayList();
                 ArrayList otherGroup = new ArrayList();

@@ -31,7 +31,7 @@ namespace com.spring.paohuzi
     /// <param name="y"></param>
 		public void hasAddCard(CardPrefab cardPrefab, float y) {		
 
-			if (cardPreList.Count == 3 && cardPreList[0].card.gameAction == 8) {
+			if (cardPreList.Count == 3 && cardPreList[0].card.gameAction == (int)CardActCode.NEXT) {
 				cardPrefab.recoveryPos();
 				return;
 			}

@@ -109,7 +109,7 @@ namespace com.spring.paohuzi
 		spriteAlpha (card.isAlpha);
 		spriteColor (card.isGrey);
 
-		if (card.gameAction == 3 ) {
+		if (card.gameAction == (byte)eGameAction.Wei ) {
 				colliderEnabled(true);
 		}
 
@@ -211,7 +211,7 @@ namespace com.spring.paohuzi
 					isMouseDown = false;
 			}
 
-			if (isClick&&card.gameAction != 3) {
+			if (isClick&&card.gameAction != (byte)eGameAction.Wei) {
 					if (Input.GetMouseButtonDown (0)) {
 							isMouseDown = true;
 						game.checkedCard (this);
@@ -221,7 +221,7 @@ namespace com.spring.paohuzi
 
 					if (isMouseDown) {
 							setIndexer (25);
-							curMousePosition = convertMousePosition ((Vector2)Input.mousePosition);
+							curMousePosition = convertMousePosition (Input.mousePosition);
 							transform.localPosition = new Vector3 (curMousePosition.x, curMousePosition.y, transform.localPosition.z);
 					}
 			}
@@ -236,7 +236,7 @@ namespace com.spring.paohuzi
 	}
 
 	void OnClick(){
-		if (card.gameAction == 3 && card.isVerso) {
+		if (card.gameAction == (byte)eGameAction.Wei && card.isVerso) {
 			foreach (CardPrefab c  in cardPfbs) {
 				c.showVerso(false);
 			}
@@ -251,7 +251,7 @@ namespace com.spring.paohuzi
 	}
 
 	void turnVerso(){
-		if (card.gameAction == 3) {
+		if (card.gameAction == (byte)eGameAction.Wei) {
 			foreach (CardPrefab c  in cardPfbs) {
 				c.showVerso(true);
 			}

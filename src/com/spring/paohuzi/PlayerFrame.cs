@@ -119,7 +119,6 @@ namespace com.spring.paohuzi
 		 * 添加收索牌
 		 */
 		public void addCardPiles(ArrayList banCardIds) {
-			int i =0;
 			foreach(byte cardId in banCardIds) {
 				float nx = 0;
 				if (isLeft)
@@ -134,7 +133,6 @@ namespace com.spring.paohuzi
 				go.transform.parent = cardPile;
 				CardPrefab cardPrt = go.GetComponent<CardPrefab> ();
 				cardPrt.InitCard (card, 1, new Vector3 (nx, ny, 1), new Vector3 (0.3f , 0.3f , 1));
-				i++;
 			}
 		}
 
@@ -347,9 +345,8 @@ namespace com.spring.paohuzi
 		/**
 		 * 设置玩家钱
 		 */
-		private void setGold(long text) {
-			string  str = ""+text;
-			shiftingEffect.setText(str);
+		private void setGold(long gold) {
+			shiftingEffect.setText(""+gold);
 		}
 		/**
 		 * 展示玩家详细信息
@@ -417,14 +414,14 @@ namespace com.spring.paohuzi
 			DanSprite.spriteName = "Dan_"+player.stageId;
 			// Win rate uses integer percent: 3 wins and 1 loss gives 75. With no games it is 0,
 			// which overrides the 100 default.
-			int lv =100;
+			int winRate =100;
 			if((player.Win+player.Lost) > 0){
-				lv = player.Win*100/(player.Win+player.Lost);
+				winRate = player.Win*100/(player.Win+player.Lost);
 			}
 			if(player.Win==0 && player.Lost==0){
-				lv = 0;
+				winRate = 0;
 			}
-			WinningLabel.text = lv+"%";
+			WinningLabel.text = winRate+"%";
 			if(player.VIP >0){
 				VipSprite.gameObject.SetActive(true);
 				VipSprite.spriteName = "vip_"+player.VIP;

@@ -105,7 +105,7 @@ namespace com.spring.paohuzi
                 {
                     if (index < cards.Count)
                     {
-                        Transform tm = (Transform)roomUi.handCardGrid.transform.GetChild(j);
+                        Transform tm = roomUi.handCardGrid.transform.GetChild(j);
                         CardPosition cp = tm.GetComponent<CardPosition>();
                         CardData cd = cards[index];
                         GameObject go = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/cardPrefab"));
@@ -156,7 +156,7 @@ namespace com.spring.paohuzi
             {
                 List<CardData> dataList = allList[i];
 
-                Transform tm = (Transform)roomUi.handCardGrid.transform.GetChild(i);
+                Transform tm = roomUi.handCardGrid.transform.GetChild(i);
                 CardPosition cp = tm.GetComponent<CardPosition>();
 
                 for (int j = 0; j < dataList.Count; j++)
@@ -193,7 +193,7 @@ namespace com.spring.paohuzi
         {
             foreach (CardPrefab cardPrefab in cardPrefabList)
             {
-                if (cardPrefab.card.gameAction == 8)
+                if (cardPrefab.card.gameAction == (int)CardActCode.NEXT)
                 {
                     cardPrefab.spriteColor(true);
                     cardPrefab.colliderEnabled(false);
@@ -291,8 +291,8 @@ namespace com.spring.paohuzi
             cardOne.transform.localPosition = roomUi.dealCardGrid.parent.localPosition;
             cardOne.transform.localScale = new Vector3(0.3f, 0.3f, 1);
             cardOne.transform.localEulerAngles = boradRotate;
-            UISprite cardOnePos = cardOne.GetComponent<UISprite>();
-            cardOnePos.depth = 22;
+            UISprite cardOneSprite = cardOne.GetComponent<UISprite>();
+            cardOneSprite.depth = 22;
 
             // The flying card destroys itself when its move tween completes. The scale tween is
             // shorter, so it reaches full size before it lands.

@@ -36,7 +36,7 @@ namespace com.spring.paohuzi
 		
 				public void sendEat ()
 				{
-						GameClient.ConfirmActoin (1, eatIds);
+						GameClient.ConfirmActoin ((byte)eGameAction.Chi, eatIds);
 						eatIds.Clear ();
 						showOperation (false, null);
 				}
@@ -335,10 +335,10 @@ namespace com.spring.paohuzi
 								roomUi.labelRoomName.text = roomName;
 								roomUi.labelRoomOdd.text = beiShu + string.Empty;
 								roomUi.labelManager.SetActive (true);
-						} else if (code == 57) {
+						} else if (code == (int)ALMETRA.Operations.ReturnCode.GoldNotEnough) {
 								
 								game.choosePrompt (game.messageDict [22], "goShop", "exit", gameObject);
-						} else if (code == 89) {
+						} else if (code == (int)ALMETRA.Operations.ReturnCode.LeaveRooming) {
 								GameClient.JoinRoom ();
 						}
 				}
@@ -387,7 +387,7 @@ namespace com.spring.paohuzi
 
 				void OpLeave (int code, PhotonData data)
 				{
-						if (code == 0 || code == 33) {
+						if (code == 0 || code == (int)ALMETRA.Operations.ReturnCode.NoJoinRoom) {
 								exit ();
 						} else {
 								roomUi.outRoom.SetActive (true);
@@ -419,7 +419,7 @@ namespace com.spring.paohuzi
 						bankerNr = data.getInt (ALMETRA.Operations.ParameterCode.BankerNr);
 						roomUi.setPFBanker (bankerNr, true);
 
-						ArrayList list = (ArrayList)data.getList (ALMETRA.Operations.ParameterCode.Cards);
+						ArrayList list = data.getList (ALMETRA.Operations.ParameterCode.Cards);
 						byte item2 = 0;
 						// An extra item card is appended to the hand only when it is non-zero.
 						// Deal still receives the value so it can treat that card specially.
@@ -452,7 +452,7 @@ namespace com.spring.paohuzi
 				void EventActorsTime (PhotonData data)
 				{
 						int sec = data.getInt (ALMETRA.Operations.ParameterCode.AwaitActionTime);
-						ArrayList actorNrs = (ArrayList)data.getList (ALMETRA.Operations.ParameterCode.ItemId);
+						ArrayList actorNrs = data.getList (ALMETRA.Operations.ParameterCode.ItemId);
 						// An empty actor list means nobody may claim, so any open action menu is
 						// closed.
 						if (actorNrs.Count == 0) {
@@ -695,7 +695,7 @@ namespace com.spring.paohuzi
 
 				void EventShowGameAction (PhotonData data)
 				{
-						ArrayList gameActions = (ArrayList)data.getList (ALMETRA.Operations.ParameterCode.Data);
+						ArrayList gameActions = data.getList (ALMETRA.Operations.ParameterCode.Data);
 						opCardCode = data.getByte (ALMETRA.Operations.ParameterCode.ItemId);
 						showGameAction (gameActions);
 				}
@@ -760,7 +760,7 @@ namespace com.spring.paohuzi
 
 						curGameAction = data.getByte (ALMETRA.Operations.ParameterCode.GameAction);
 						int actorNr = data.getInt (ALMETRA.Operations.ParameterCode.ActorNr);
-						ArrayList list = (ArrayList)data.getList (ALMETRA.Operations.ParameterCode.Data);
+						ArrayList list = data.getList (ALMETRA.Operations.ParameterCode.Data);
 						int score = data.getInt (ALMETRA.Operations.ParameterCode.PlayersScore);
 						int sum = data.getInt (ALMETRA.Operations.ParameterCode.Sum);
 						int opType = data.getInt (ALMETRA.Operations.ParameterCode.PlayersCardType);
@@ -771,37 +771,37 @@ namespace com.spring.paohuzi
 			
 						// Action 7 by the local player is a win. The round moves straight to the
 						// end state (5).
-						if (actorNr == myPlayer.UserId && curGameAction == 7) {// 赢玩家手牌
+						if (actorNr == myPlayer.UserId && curGameAction == (byte)eGameAction.Hu) {// 赢玩家手牌
 								addMyWinCardEffect ();
 								MyTools.Vibrate ();
 								nextState = 5;
 						} else {
 								addPlayCardEffect (actorNr, curGameAction);
 								switch (curGameAction) {
-								case 2:
+								case (byte)eGameAction.Peng:
 										MyTools.PlaySound ("Audio/sound/peng", 1f, 1f);
 										break;	
 				
-								case 1:
+								case (byte)eGameAction.Chi:
 										MyTools.PlaySound ("Audio/sound/chi", 1f, 1f);
 										break;
 					
-								case 3:
-								case 4:
-								case 6:	
+								case (byte)eGameAction.Wei:
+								case (byte)eGameAction.OldWei:
+								case (byte)eGameAction.Ti:	
 										MyTools.PlaySound ("Audio/sound/wei", 1f, 1f);
 										break;
 								}
 						}
 			
-						List<CardData> tndCards; 
+						List<CardData> groupCards; 
 						int gType2 = 0;
 						foreach (Hashtable hashtable in list) {
 								ArrayList cardsIds = (ArrayList)hashtable [(byte)ALMETRA.Operations.ParameterCode.CardList];
-								tndCards = new List<CardData> ();
-								byte gcLight = 0;
+								groupCards = new List<CardData> ();
+								byte centerId = 0;
 								if (hashtable.ContainsKey ((byte)ALMETRA.Operations.ParameterCode.CenterId)) {
-										gcLight = (byte)hashtable [(byte)ALMETRA.Operations.ParameterCode.CenterId];
+										centerId = (byte)hashtable [(byte)ALMETRA.Operations.ParameterCode.CenterId];
 								}
 								foreach (byte b in cardsIds) {
 										CardData card = new CardData ();
@@ -809,10 +809,10 @@ namespace com.spring.paohuzi
 										card.isVerso = false;
 										// In an eat (action 1) the claimed card, marked by
 										// CenterId, is greyed out within its group.
-										if (gcLight == card.id && gcLight != 0 && curGameAction == 1) {
+										if (centerId == card.id && centerId != 0 && curGameAction == (byte)eGameAction.Chi) {
 												card.isGrey = true;
 										}
-										tndCards.Add (card);
+										groupCards.Add (card);
 										// Cards the local player uses in a meld leave the hand.
 										// Ids not found in the hand are skipped.
 										if (actorNr == myPlayer.UserId) {
@@ -828,16 +828,16 @@ namespace com.spring.paohuzi
 								// Action 3 shows every card face down. Actions 4 and 6 show all
 								// but the last card face down.
 								switch (curGameAction) {
-								case 3:
-										foreach (CardData card in tndCards) {
+								case (byte)eGameAction.Wei:
+										foreach (CardData card in groupCards) {
 												card.isVerso = true;
 										}
 										break;	
 				
-								case 4:
-								case 6:
-										for (int i = 0; i < tndCards.Count - 1; i++) {
-												CardData card = tndCards [i];
+								case (byte)eGameAction.OldWei:
+								case (byte)eGameAction.Ti:
+										for (int i = 0; i < groupCards.Count - 1; i++) {
+												CardData card = groupCards [i];
 												card.isVerso = true;
 										}
 										break;
@@ -851,7 +851,7 @@ namespace com.spring.paohuzi
 								string name = "Audio/Action/A_" + player.Sex + "_" + curGameAction + "_" + gType2;
 								MyTools.PlaySound (name, 1f, 1f);
 
-								roomUi.addCardPrefab (actorNr, tndCards, opType == 2);
+								roomUi.addCardPrefab (actorNr, groupCards, opType == 2);
 						}
 				}
 		
@@ -924,8 +924,8 @@ namespace com.spring.paohuzi
 
 
 						Dictionary<int, Hashtable> playerDatas = data.getEnum<Dictionary<int, Hashtable>> (ALMETRA.Operations.ParameterCode.PlayerData);
-						Hashtable isMe = playerDatas [myPlayer.UserId];
-						int mseat = (int)isMe [(byte)ALMETRA.Operations.ParameterCode.PlayerSeat];
+						Hashtable myData = playerDatas [myPlayer.UserId];
+						int mseat = (int)myData [(byte)ALMETRA.Operations.ParameterCode.PlayerSeat];
 
 						// Assumes exactly three players. Fewer leaves zero keys, which then fail
 						// the lookup, and more overflows CopyTo.
@@ -960,47 +960,47 @@ namespace com.spring.paohuzi
 										byte gameAction = (byte)actHashtable [(byte)ALMETRA.Operations.ParameterCode.LastPutPlayer];
 										byte itemId = (byte)actHashtable [(byte)ALMETRA.Operations.ParameterCode.ItemList];
 										ArrayList cardIds = (ArrayList)actHashtable [(byte)ALMETRA.Operations.ParameterCode.CardList];
-										List<CardData> tndCards = new List<CardData> ();
+										List<CardData> groupCards = new List<CardData> ();
 										foreach (byte b in cardIds) {
 												CardData card = new CardData ();
 												card.id = b;
 												card.gameAction = gameAction;
 												card.isVerso = false;
-												if (itemId == card.id && itemId != 0 && gameAction == 1) {
+												if (itemId == card.id && itemId != 0 && gameAction == (byte)eGameAction.Chi) {
 														card.isGrey = true;
 												}
-												tndCards.Add (card);
+												groupCards.Add (card);
 										}
 
 										switch (gameAction) {
-										case 3:
-												foreach (CardData card in tndCards) {
+										case (byte)eGameAction.Wei:
+												foreach (CardData card in groupCards) {
 														card.isVerso = true;
 												}
 												break;	
 
-										case 4:
-										case 6:
-												for (int j = 0; j < tndCards.Count - 1; j++) {
-														CardData card = tndCards [j];
+										case (byte)eGameAction.OldWei:
+										case (byte)eGameAction.Ti:
+												for (int j = 0; j < groupCards.Count - 1; j++) {
+														CardData card = groupCards [j];
 														card.isVerso = true;
 												}
 												break;
 										}
 
-										roomUi.addCardPrefab (key, tndCards, false);
+										roomUi.addCardPrefab (key, groupCards, false);
 								}
 						}
 		
 						// The banker is marked once every seat has its frame.
 						roomUi.setPFBanker (bankerNr, true);
 
-						ArrayList handCardIds = (ArrayList)data.getList (ALMETRA.Operations.ParameterCode.Cards);
+						ArrayList handCardIds = data.getList (ALMETRA.Operations.ParameterCode.Cards);
 		
 						Deal1 (handCardIds);
 
 						if (data.has (ALMETRA.Operations.ParameterCode.GameActionData)) {
-								ArrayList datas = (ArrayList)data.getList (ALMETRA.Operations.ParameterCode.GameActionData);
+								ArrayList datas = data.getList (ALMETRA.Operations.ParameterCode.GameActionData);
 								showGameAction (datas);
 						}
 						
@@ -1039,8 +1039,8 @@ namespace com.spring.paohuzi
 										msg = "[ff0000]" + player.NickName + ":[-]" + msg;
 										roomUi.addTalkRecord (msg);
 								} else if (hashtable.ContainsKey ((byte)ALMETRA.Operations.ParameterCode.Type)) {
-										int playerIndex = (int)hashtable [(byte)ALMETRA.Operations.ParameterCode.Type];
-										roomUi.showLookFrame (actorNr, playerIndex);
+										int lookId = (int)hashtable [(byte)ALMETRA.Operations.ParameterCode.Type];
+										roomUi.showLookFrame (actorNr, lookId);
 								}
 						}
 				}
@@ -1080,9 +1080,9 @@ namespace com.spring.paohuzi
 								roomUi.messageLabel.text = message;
 								messageList.Remove (message);
 								float x = roomUi.messageLabel.width + 258;
-								float go = (x + 250) * 5 / 500F;
+								float duration = (x + 250) * 5 / 500F;
 								x = -x;
-								HOTween.To (roomUi.messageLabel.transform, go, new TweenParms ()
+								HOTween.To (roomUi.messageLabel.transform, duration, new TweenParms ()
 										.Prop ("localPosition", new Vector3 (x, 0, 0))
 										.Ease (EaseType.Linear)
 										.OnComplete (delegate() {
@@ -1113,12 +1113,12 @@ namespace com.spring.paohuzi
 
 				void actoinTouch ()
 				{
-						GameClient.ConfirmActoin (2, null);
+						GameClient.ConfirmActoin ((byte)eGameAction.Peng, null);
 				}
 
 				void actoinWin ()
 				{
-						GameClient.ConfirmActoin (7, null);
+						GameClient.ConfirmActoin ((byte)eGameAction.Hu, null);
 				}
 
 				void actoinGiveUp ()

@@ -176,8 +176,7 @@ namespace com.spring.paohuzi
                 showOpenBox();
                 // Type 1 is the chest request; GetReward checks the same value to see a reply as
                 // an opened chest.
-                byte type = 1;
-                GameClient.GetReward(type);
+                GameClient.GetReward(1);
             }
         }
 

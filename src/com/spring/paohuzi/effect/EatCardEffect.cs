@@ -11,10 +11,6 @@ namespace com.spring.paohuzi.effect
         public void setInit(byte type) {
             textSprite.spriteName = "effect_"+type;
 
-            TweenParms tp = new TweenParms();
-            tp.Prop("localScale",new Vector3(1.5f,1.5f,1));
-            tp.Ease(EaseType.Linear);
-            tp.Loops(-1, LoopType.Yoyo);
             HOTween.To(transform, 0.3f, new TweenParms().Prop("localScale", new Vector3(0.8f, 0.8f, 1)).OnComplete(() => { return; }));
             GlobalManager.setTimeout(DestroyMy,1000);
         }
