@@ -116,14 +116,12 @@ public class SaveManager  {
 
     public static void SaveUserWinMoney(long money)
     {
-        string strMoney = money + "";
-        PlayerPrefs.SetString(KEY_WINMONEY, strMoney);
+        PlayerPrefs.SetString(KEY_WINMONEY, money + "");
     }
 
     public static void SaveUserMoney(long money)
     {
-        string strMoney = money + "";
-        PlayerPrefs.SetString(KEY_USERMONEY, strMoney);
+        PlayerPrefs.SetString(KEY_USERMONEY, money + "");
     }
 
     public static long GetUserMoney()
@@ -183,9 +181,9 @@ public class SaveManager  {
         return string.Empty;
     }
 
-    public static void SaveIP(string password)
+    public static void SaveIP(string ip)
     {
-        PlayerPrefs.SetString(KEY_IP, password);
+        PlayerPrefs.SetString(KEY_IP, ip);
     }
 
     public static string GetIP()

@@ -36,19 +36,17 @@ namespace com.spring.paohuzi
 
 
                 // Head items are placed 230 units apart along x.
-                float speed = 230;
+                float spacing = 230;
                 for (int i = 0; i < 4; i++)
                 {
                     GameObject itme = (GameObject)Instantiate(Resources.Load("Prefabs/headPrefabs"));
                     itme.name = "item" + i;
                     itme.transform.parent = commonGrid.transform;
-                    itme.transform.localPosition = new Vector3(speed * i, 0, 0);
+                    itme.transform.localPosition = new Vector3(spacing * i, 0, 0);
                     itme.transform.localScale = new Vector3(1, 1, 1);
                     HeadPrefabs head = itme.GetComponent<HeadPrefabs>();
-                    bool active = false;
                     // Common heads are always available.
-                    active = true;
-                    head.init(i, false, this, active);
+                    head.init(i, false, this, true);
 
                 }
 
@@ -57,7 +55,7 @@ namespace com.spring.paohuzi
                     GameObject itme = (GameObject)Instantiate(Resources.Load("Prefabs/headPrefabs"));
                     itme.name = "item" + i;
                     itme.transform.parent = vipGrid.transform;
-                    itme.transform.localPosition = new Vector3(speed * i, 0, 0);
+                    itme.transform.localPosition = new Vector3(spacing * i, 0, 0);
                     itme.transform.localScale = new Vector3(1, 1, 1);
 
                     HeadPrefabs head = itme.GetComponent<HeadPrefabs>();

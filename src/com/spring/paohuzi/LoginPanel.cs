@@ -211,16 +211,16 @@ namespace com.spring.paohuzi {
                 }
             }
         }
-        void doLogin(string a) {
+        void doLogin(string token) {
             isCheckedPassWord();
             SaveManager.SaveUserName(userNameStr);
             SaveManager.SavePassWord(isSavePassWord ? passWordStr : string.Empty);
             if (PhotonClient.isConnected) {
-                UserClient.login(a);
+                UserClient.login(token);
             } else {
                 string ip = ipInput.label.text;
                 Debug.Log("ip=" + ip);
-                UserClient.token = a;
+                UserClient.token = token;
                 PhotonClient.connect(ip, "Plate");
             }
         }
@@ -247,8 +247,8 @@ namespace com.spring.paohuzi {
                 LogManager.debug(game.vipMoney);
 
                 //补单
-                string bill = PlayerPrefs.GetString("key_Bill", "");
-                string billid = PlayerPrefs.GetString("key_Billid", "");
+                string bill = PlayerPrefs.GetString(SaveManager.KEY_BILL, "");
+                string billid = PlayerPrefs.GetString(SaveManager.KEY_BILLID, "");
                 if (bill.Length > 0) {
                     byte[] billB = System.Convert.FromBase64String(bill);
                     UserClient.verifyReceipt(billid, billB);
@@ -288,7 +288,7 @@ namespace com.spring.paohuzi {
             } else {
                 waitPanel.SetActive(false);
 
-                if (code == 86) {
+                if (code == (int)ReturnCode.ShouldUpdate) {
                     game.choosePrompt("发现新版本，此次更新为强制更新", "downApp", "exit", gameObject);
                 } else {
                     game.commonPrompt(((ReturnCode)code).GetEnumDescription(), "goLogin", gameObject);

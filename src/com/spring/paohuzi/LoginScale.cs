@@ -114,24 +114,24 @@ namespace com.spring.paohuzi {
             go.transform.localScale = scale;
         }
         public void leftAlign(GameObject go, bool left) {
-            Vector3 scale = go.transform.localPosition;
+            Vector3 position = go.transform.localPosition;
             if (left) {
-                scale.x = 576 * (1 - sw / sh) / 2;
+                position.x = 576 * (1 - sw / sh) / 2;
             } else {
-                scale.x = 576 * (sw / sh - 1) / 2;
+                position.x = 576 * (sw / sh - 1) / 2;
 
             }
-            go.transform.localPosition = scale;
+            go.transform.localPosition = position;
         }
 
         public void leftOffset(GameObject go, bool left) {
-            Vector3 scale = go.transform.localPosition;
+            Vector3 position = go.transform.localPosition;
             if (left) {
-                scale.x = 576 * (1 - sw / sh) / 6;
+                position.x = 576 * (1 - sw / sh) / 6;
             } else {
-                scale.x = 576 * (sw / sh - 1) / 6;
+                position.x = 576 * (sw / sh - 1) / 6;
             }
-            go.transform.localPosition = scale;
+            go.transform.localPosition = position;
         }
 
         public void scaleClipp(UIPanel panel) {

@@ -136,17 +136,17 @@ namespace com.spring.paohuzi
 
             // Win rate as a whole percentage, rounded down by integer division: 3 wins and 1 loss
             // gives 300 / 4 = 75.
-            int val = 100;
+            int winRate = 100;
             if(mPlayer.Win+mPlayer.Lost>0)
             {
-                val =( mPlayer.Win * 100) / (mPlayer.Win + mPlayer.Lost);
+                winRate =( mPlayer.Win * 100) / (mPlayer.Win + mPlayer.Lost);
             }
             // With no games played, the rate shows 0% instead of the starting value of 100.
             if(mPlayer.Win==0&& mPlayer.Lost==0)
             {
-                val = 0;
+                winRate = 0;
             }
-            winningLabel.text = val + "%";
+            winningLabel.text = winRate + "%";
 
             // The avatar is loaded from Resources by name, so every Avatar value needs a texture
             // under Textures/head.
@@ -183,8 +183,7 @@ namespace com.spring.paohuzi
 
             gameObject.SetActive(false);
 
-            LoginPanel lp = game.LoginPanel.GetComponent<LoginPanel>();
-            lp.Logout();
+            game.LoginPanel.GetComponent<LoginPanel>().Logout();
 
             UserClient.loginOut();
         }

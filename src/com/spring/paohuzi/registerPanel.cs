@@ -129,12 +129,12 @@ namespace com.spring.paohuzi
             else
             {
                 waitPanel.SetActive(true);
-                regist(userNameStr, passWordStr, string.Empty, new System.Action<string>(doRegist), new System.Action<int, JsonObject>(doError));
+                regist(userNameStr, passWordStr, string.Empty, doRegist, doError);
             }
         }
 
 		
-		void doRegist(string str)
+		void doRegist(string token)
 		{
             gameObject.SetActive(false);
             // Credentials are stored only when the user has chosen to save the password.
@@ -149,7 +149,7 @@ namespace com.spring.paohuzi
             GlobalManager.setInterval(socket.PhotonClient.update, 200, 0);
 			string ipString = ipInput.label.text;
             // The token returned by registration must be set before connecting.
-            socket.UserClient.token = str;
+            socket.UserClient.token = token;
             socket.PhotonClient.connect(ipString, "Plate");
 		}
 
@@ -210,7 +210,7 @@ namespace com.spring.paohuzi
 			}
 			else if (!isSubmit)
 			{
-				checkAccount(userNameStr, new System.Action<bool>(doCheck));
+				checkAccount(userNameStr, doCheck);
 			}
 		}
 	}

@@ -110,7 +110,7 @@ namespace com.spring.paohuzi.socket
             {
                 return;
             }
-            GameObject prompt = (GameObject)UnityEngine.Object.Instantiate(prefab);
+            GameObject prompt = UnityEngine.Object.Instantiate(prefab);
             prompt.name = "promptPanel";
             if (LoginPanel)
             {

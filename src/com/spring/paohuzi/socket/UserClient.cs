@@ -78,12 +78,12 @@ namespace com.spring.paohuzi.socket
 			                  );
 		}
 
-		public static void eidAvatar(byte name)
+		public static void eidAvatar(byte avatarId)
 		{
-			LogManager.info("修改头像:",name);
+			LogManager.info("修改头像:",avatarId);
 			byte code=0x00;
 			// The byte goes out as decimal text, e.g. 12 becomes "12".
-			PhotonClient.send( OperationCode.SetUser,ParameterCode.Code,code,ParameterCode.Avatar,name+string.Empty);
+			PhotonClient.send( OperationCode.SetUser,ParameterCode.Code,code,ParameterCode.Avatar,avatarId+string.Empty);
 		}
         
 		public static void eidtArea(String area)
