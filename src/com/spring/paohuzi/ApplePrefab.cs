@@ -13,7 +13,7 @@ namespace com.spring.paohuzi
 
         public UILabel FaceLabel;
 
-        int odds = 0; //押注数量
+        int betCount = 0; //押注数量
 
         GoodLuckPanel goodLuckPanel;
 
@@ -26,7 +26,7 @@ namespace com.spring.paohuzi
         public void setInit(int id, string faceStr, string oddsNumble, GoodLuckPanel gl)
         {
             goodLuckPanel = gl;
-            odds = 0;
+            betCount = 0;
             key = id * 2 + 1;
             FaceLabel.text = faceStr;
             if (id < 4)
@@ -35,22 +35,22 @@ namespace com.spring.paohuzi
             }
             addsLabel.text = oddsNumble;
 
-            abetLabel.text = odds.ToString();
+            abetLabel.text = betCount.ToString();
         }
 
 
 
         void abetButton()
         {
-            odds++;
-            if (odds > 99)
+            betCount++;
+            if (betCount > 99)
             {
-                odds = 99;
+                betCount = 99;
             }
 
-            abetLabel.text = (odds * 100).ToString();
+            abetLabel.text = (betCount * 100).ToString();
 
-            goodLuckPanel.AppleAbet((byte)key, odds);
+            goodLuckPanel.AppleAbet((byte)key, betCount);
         }
 
         /// <summary>
@@ -58,8 +58,8 @@ namespace com.spring.paohuzi
         /// </summary>
         public void Clear()
         {
-            odds = 0;
-            abetLabel.text = (odds * 100).ToString();
+            betCount = 0;
+            abetLabel.text = (betCount * 100).ToString();
         }
 
     }

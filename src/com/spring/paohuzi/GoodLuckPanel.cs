@@ -34,8 +34,8 @@ namespace com.spring.paohuzi
 		/**
 		 * 押注
 		 */
-		public void AppleAbet(byte key, int odds) {
-			PhotonClient.send(OperationCode.BetFace, ParameterCode.ItemId, key, ParameterCode.Count, odds);
+		public void AppleAbet(byte key, int betCount) {
+			PhotonClient.send(OperationCode.BetFace, ParameterCode.ItemId, key, ParameterCode.Count, betCount);
 		}
 
 		/**
