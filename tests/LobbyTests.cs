@@ -244,7 +244,7 @@ public class LobbyTests
         Assert.Equal("ac", changes[^1]);
     }
 
-    // Shake along each axis, at most once a second
+    // shake along each axis, at most once a second
     [Theory]
     [InlineData(1.6f, 0f, 0f)]
     [InlineData(0f, -1.6f, 0f)]
